@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class BinaryAssets : MonoBehaviour {
+
+	public TextAsset _TextAsset;
+
+	void Awake ()
+	{
+	}
+}

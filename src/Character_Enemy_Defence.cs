@@ -1,0 +1,67 @@
+using UnityEngine;
+
+public class Character_Enemy_Defence : Character_Enemy {
+	public Character_Enemy_Defence(ExcelData_EnemyDataInfo Info) {
+		_ExcelData_EnemyDataInfo	= Info;
+		_OriginSpeed				= 75.0f;
+
+        _Action_Pattern = new Action_Pattern_Enemy_Defence();
+		_Action_Pattern.SetCharacter(this);
+	}
+
+	#region Rendering
+	override public void SetVisible(bool IsVisible) {
+		base.SetVisible(IsVisible);
+	}
+	#endregion
+
+	#region GameObject로부터 적의 각 속성을 복사.
+	override protected void OnCharacterGameObjectComplete() {
+		base.OnCharacterGameObjectComplete();
+	}
+	#endregion
+
+	#region 행동 처리
+	/// <summary>
+	/// Besides Die and HurdleJump, hits are ignored during the Self_Defence pattern, so the block
+	/// absorbs damage.
+	/// </summary>
+	override public void SetCurrHP_Ball(int CurrHP) {
+		if (GameInfo._IsGameOver == false && _Action_Pattern.GetActionPatternType() != eActionPatternType.eActionPattern_Die && _Action_Pattern.GetActionPatternType() != eActionPatternType.eActionPattern_Self_Defence && _Action_Pattern.GetActionPatternType() != eActionPatternType.eActionPattern_HurdleJump) {
+			base.SetCurrHP_Ball(CurrHP);
+		}
+	}
+
+	override public void SetCurrHP_Projecttile(int CurrHP) {
+		if (GameInfo._IsGameOver == false && _Action_Pattern.GetActionPatternType() != eActionPatternType.eActionPattern_Die && _Action_Pattern.GetActionPatternType() != eActionPatternType.eActionPattern_Self_Defence && _Action_Pattern.GetActionPatternType() != eActionPatternType.eActionPattern_HurdleJump) {
+			base.SetCurrHP_Projecttile(CurrHP);
+		}
+	}
+	#endregion
+
+	#region 부모 클래스로부터 상속 받은 virtual 함수.
+	/// <summary>
+	/// Removes the attack effects from the manager before clearing the list; clearing alone would
+	/// leave them spawned.
+	/// </summary>
+	override protected void PreDieAction() {
+		// 죽을 때 이펙트 Off.
+		foreach (Used_Effect_Attack data in _Used_Effect_AttackList) {
+			AppInstance.Instance._Used_EffectManager.RemoveEffect(data._Used_Effect);
+		}
+
+		_Used_Effect_AttackList.Clear();
+	}
+
+	/// <summary>
+	/// Same cleanup on win, so no attack effects remain shown during the win animation.
+	/// </summary>
+	override protected void OnPreWin() {
+		foreach (Used_Effect_Attack data in _Used_Effect_AttackList) {
+			AppInstance.Instance._Used_EffectManager.RemoveEffect(data._Used_Effect);
+		}
+
+		_Used_Effect_AttackList.Clear();
+	}
+	#endregion
+}

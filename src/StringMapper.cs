@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class StringMapper : ScriptableObject
+{
+	public string [] content;
+	
+	public StringMapper( string [] content )
+	{
+		this.content = content;
+	}
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// The AfterReplace members follow Replace in declaration order.
+/// </summary>
+public enum eGameEffectSubstitutionType
+{
+    None,
+    Replace,
+    PlusAfterReplace,
+    MinusAfterReplace,
+    MultipleAfterReplace,
+    DivideAfterReplace,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Max, 2, is the ranking type count.
+/// </summary>
+public enum eRankingType
+{
+    Top,
+    Total,
+
+    Max,
+}
