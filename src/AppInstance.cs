@@ -115,6 +115,11 @@ public class AppInstance : MonoBehaviour
 		// This adds a second Twitter component to the same object that already holds _Twitter.
 		_Twitter.gameObject.AddComponent<Twitter>();
 
+		go = new GameObject("NetworkSession");
+		DontDestroyOnLoad (go);
+		_ClientNetWork = go.AddComponent <NetworkSession>();
+		_ClientNetWork.Initialize (false);
+
 		_GameData = new GameData ();
 		_ServerData = new ServerData ();
 

@@ -104,6 +104,7 @@ public sealed class AsyncTCPSocket : CSocket
 		catch (SocketException ex)
 		{
 			Debug.Log(ex.Message);
+			return;
 		}
 		this.Receive();
 		Debug.Log("GameServer Connect");

@@ -795,6 +795,14 @@ public class Character{
 		return null ;
 	}
 	
+	// A name that is no bone of the model (such as "Root") gives the character's own position and rotation.
+	public virtual void GetBoneInfo(string bonename, out Vector3 pos, out Quaternion rot)
+	{
+		Transform bone = GetBoneTransform(bonename) ;
+		pos = (bone != null) ? bone.position : GetPosition() ;
+		rot = (bone != null) ? bone.rotation : GetRotation() ;
+	}
+	
 	public virtual bool IsBone(string bonename)
 	{
 		if(_CharacterGameObject != null)

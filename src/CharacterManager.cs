@@ -22,7 +22,7 @@ public class CharacterManager
 	{
 		ExcelData_HeroData excelData_HeroData = ExcelDataManager.Instance.GetExcelData<ExcelData_HeroData>() ;
 		// selectslotid is one-based, while charlist is zero-based.
-		uint charIndex = AppInstance.Instance._MyInfo.UserInfo.charlist[AppInstance.Instance._MyInfo.UserInfo.selectslotid - 1].charindex ;
+		uint charIndex = AppInstance.Instance._MyInfo.UserInfo.charlist[(int)AppInstance.Instance._MyInfo.UserInfo.selectslotid - 1].charindex ;
 		ExcelData_HeroDataInfo excelData_HeroDataInfo = excelData_HeroData.FindItem(charIndex) ;
 		
 		if(excelData_HeroDataInfo != null)

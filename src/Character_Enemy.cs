@@ -244,7 +244,7 @@ public class Character_Enemy : Character {
 					AppInstance.Instance._EnemyManager.DecreaseShouldPlayerAttack();
 					int numShouldPlayerAttack = AppInstance.Instance._EnemyManager.GetNumShouldPlayerAttack();
 					if(numShouldPlayerAttack == 0) {
-						InGame_Controller				inGameController				= AppInstance.Instance._SceneManager.GetScene_InGame().GetInGameController();
+						InGameController				inGameController				= AppInstance.Instance._SceneManager.GetScene_InGame().GetInGameController();
 						InGameController_Normal			inGameController_Normal			= inGameController as InGameController_Normal;
 						inGameController_Normal.SetStopMove(false);
 					}
@@ -320,7 +320,7 @@ public class Character_Enemy : Character {
 	}
 
 	// 몬스터 체력 설정. Flying Random에 의해 방향이 산개될 때.
-	virtual public void SetCurrHP_FlyingRandom(int HP, bool IsFlyingBreak, int Pos) {
+	virtual public void SetCurrHP_FlyingRandom(int HP, bool IsFlyingBreak = false, int Pos = 0) {
 		// 죽는 모션 애니메이션 중일 때 체력 처리를 하지 않는다.
 		if (_Action_Pattern.GetActionPatternType() != eActionPatternType.eActionPattern_Die) {
 			SetCurrHP(HP);

@@ -28,7 +28,7 @@ public class DebugScreen : MonoBehaviour
 		if(GameDefine._IsDebugScreen == true)
 		{
 			// Create GUIStyle
-			_GUI_Style.font							= Resources.Load("Assets/Resources/Font/NanumGodic", typeof(Font)) as Font;
+			_GUI_Style.font							= Resources.Load("Font/NanumGodic", typeof(Font)) as Font;
 			_GUI_Style.fontSize						= 28;
 			_GUI_Style.fontStyle					= FontStyle.Bold;
 			_GUI_Style.normal.textColor				= new Color(1.0f, 0.0f, 0.0f, 1.0f);

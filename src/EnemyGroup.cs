@@ -122,8 +122,8 @@ public class EnemyGroup
                 ExcelData_EffectDataInfo ExcelData_EffectDataInfo = ExcelDataManager.Instance.GetExcelData<ExcelData_EffectData_Enemy>().FindItem(EnemyDataInfo._DeadEffect[k]);
                 if (ExcelData_EffectDataInfo != null)
                 {
-                    // Loop effects are left out here, so only one-shot death effects get played.
-                    if (ExcelData_EffectDataInfo._eGameEffectType != eGameEffectType.eGameEffectType_Loop)
+                    // Endless effects (_KeepTime -1) are left out here, so only one-shot death effects get played.
+                    if (ExcelData_EffectDataInfo._KeepTime != -1.0f)
                     {
                         Used_Effect Used_Effect = AppInstance.Instance._Used_EffectManager.Used_Effect(character, new List<Character>(), ExcelData_EffectDataInfo);
                         Used_Effect.ActiveEffect(true);

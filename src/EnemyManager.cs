@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
-using IMNETWORK;
-using IMNETWORK.Client;
 
 /// <summary>
 /// Tracks live enemies, defers their removal to the next Update, times when the next wave block
@@ -125,6 +123,11 @@ public class EnemyManager
 			}
 		}
 
+		foreach(EnemyGroup enemyGroup in _EnemyGroupList)
+		{
+			enemyGroup.Update();
+		}
+
 #endregion
 
 
@@ -139,6 +142,7 @@ public class EnemyManager
 
 	public void AddEnemyGroup(EnemyGroup enemyGroup)
 	{
+		_EnemyGroupList.Add(enemyGroup);
 	}
 	
 	/// <summary>
@@ -620,7 +624,7 @@ public class EnemyManager
 			}
 			
 			if(character.GetAction_Pattern().GetPrevActionPattern() == eActionPatternType.eActionPattern_Die
-			    || character.GetAction_Pattern().GetPrevActionPattern() == eActionPatternType.eActionPattern_Null)
+			    || character.GetAction_Pattern().GetPrevActionPattern() == eActionPatternType.eActionPattern_None)
 			{
 				continue;
 			}

@@ -105,7 +105,7 @@ public class ExcelDataManager : MonoBehaviour
 			ExcelConvertData instance = (ExcelConvertData)assetBundleBlock.FindAsset( "Table/Converting", tableType.ToString() );
 
 			TypeObject typeObject = TypeManager.FindTypeObject( tableType.ToString() );
-			System.Reflection.BindingFlags bindingFlags = System.Reflection.BindingFlags.CreateInstance | System.Reflection.BindingFlags.Public;
+			System.Reflection.BindingFlags bindingFlags = System.Reflection.BindingFlags.CreateInstance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance;
 			// This calls the public parameterless constructor by the type's full name. A table
 			// class with no such constructor fails here.
 			ExcelData_Base excelData_Base = (ExcelData_Base)typeObject._type.InvokeMember( typeObject._type.ToString(), bindingFlags, null, null, null);

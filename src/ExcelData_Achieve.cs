@@ -11,7 +11,7 @@ public class ExcelData_AchieveInfo
 {
 	public string								_ID															= string.Empty;
 	public string								_Message													= string.Empty;
-	public eAchievementType						_eAchievementType											= eAchievementType._None;
+	public eAchievementType						_eAchievementType											= eAchievementType.None;
 	public int									_ConditionValue												= 0;
 	public eConditionCheckType					_eConditionCheckType										= eConditionCheckType.None;
 	public int									_Reward														= 0;

@@ -28,7 +28,7 @@ public class ExcelData_BallDataInfo
 	public string								_CriticalEffect															= string.Empty;					// 치명타시 출력될 이펙트(GameObject Name)
 	public string								_AttackEffect															= string.Empty;					// 공격시 출력될 이펙트(GameObject Name), 단 치명타나 치명타시 소지 이펙트가 있으면 출력되지 않는다.
 	public string								_CriticalAttackEffect													= string.Empty;					// 치명타공격시 출력될 이펙트(GameObject Name), 단 치명타시 공격 이펙트가 우선
-	public eHeroGradeType						_Grade																	= eHeroGradeType._None;			// 등급
+	public eHeroGradeType						_Grade																	= eHeroGradeType.SS;			// 등급
 }
 
 public class ExcelData_BallData : ExcelData_Base 

@@ -7,24 +7,24 @@ using UnityEngine;
 public class ExcelData_EffectDataInfo
 {
 	/// <summary>
-	/// Every field starts at _None, zero or empty. A reader sees these values for anything left
+	/// Every field starts at None, zero or empty. A reader sees these values for anything left
 	/// unset.
 	/// </summary>
 	public uint									_ID																		= 0;							// 효과 Unique ID
 	public int									_Level_Limit															= 0;							// 레벨 제한 (0이면 제한없음)
-	public eGameEffectKind						_eGameEffectKind														= eGameEffectKind._None;		// 일시적,영구적,설치형 효과 여부
-	public eGameEffectType						_eGameEffectType														= eGameEffectType._None;		// 효과종류
-	public eGameEffectTarget					_eGameEffectTarget														= eGameEffectTarget._None;		// 타겟(조건)
+	public eGameEffectKind						_eGameEffectKind														= eGameEffectKind.None;		// 일시적,영구적,설치형 효과 여부
+	public eGameEffectType						_eGameEffectType														= eGameEffectType.None;		// 효과종류
+	public eGameEffectTarget					_eGameEffectTarget														= eGameEffectTarget.None;		// 타겟(조건)
 	/// <summary>
 	/// Result area and calculation target share eGameEffectApplyType, so both are picked from one
 	/// value set.
 	/// </summary>
-	public eGameEffectApplyType					_eGameEffectCalcuResultType												= eGameEffectApplyType._None;	// 계산결과 적용할 영역
-	public eGameEffectApplyType					_eGameEffectCalcuTargetType												= eGameEffectApplyType._None;	// 계산대상
-	public eGameEffectCalculationType			_eGameEffectCalculationType												= eGameEffectCalculationType._None;		// 계산타입
+	public eGameEffectApplyType					_eGameEffectCalcuResultType												= eGameEffectApplyType.None;	// 계산결과 적용할 영역
+	public eGameEffectApplyType					_eGameEffectCalcuTargetType												= eGameEffectApplyType.None;	// 계산대상
+	public eGameEffectCalculationType			_eGameEffectCalculationType												= eGameEffectCalculationType.None;		// 계산타입
 
 	public float								_EffectValue															= 0.0f;							// 효과 수치
-	public eGameEffectSubstitutionType			_eGameEffectSubstitutionType											= eGameEffectSubstitutionType._None;	// 효과 수치 보정타입
+	public eGameEffectSubstitutionType			_eGameEffectSubstitutionType											= eGameEffectSubstitutionType.None;	// 효과 수치 보정타입
 	public float								_EffectRandomValue														= 0.0f;							// 효과 수치 보정
 	public float								_KeepEffectValue														= 0.0f;							// 효과 유지 수치(지속적 데미지라던가)
 	public float								_KeepTime																= 0.0f;							// 지속 시간

@@ -55,8 +55,8 @@ public class Flurry_Log
     {
         switch (flurryData)
         {
-            // Only InGame_Playing_Time is reported. Other values leave their timers running.
-            case eFlurryData.InGame_Playing_Time:
+            // Only New01_InGame_Play_Time is reported. Other values leave their timers running.
+            case eFlurryData.New01_InGame_Play_Time:
                 {
                     if (_Timer[(int)flurryData] != null)
                     {

@@ -116,7 +116,7 @@ public class GUI_Continue : MonoBehaviour
 		// becomes disabled.
 		if (Application.platform == RuntimePlatform.Android && AppInstance.Instance._AndroidJavaConnect._AndroidJavaObject != null)
 		{
-			bool flag = AppInstance.Instance._AndroidJavaConnect._AndroidJavaObject.Call<bool>("isOnline", new object[0]);
+			bool flag = AppInstance.Instance._AndroidJavaConnect._AndroidJavaObject.Call<bool>("IsOnline", new object[0]);
 			if (flag)
 			{
 				this.OnButtonClick_Shield_Get();

@@ -218,7 +218,7 @@ public class GUI_GameResult : MonoBehaviour
 	{
 		if (Application.platform == RuntimePlatform.Android && AppInstance.Instance._AndroidJavaConnect._AndroidJavaObject != null)
 		{
-			bool flag = AppInstance.Instance._AndroidJavaConnect._AndroidJavaObject.Call<bool>("isOnline", new object[0]);
+			bool flag = AppInstance.Instance._AndroidJavaConnect._AndroidJavaObject.Call<bool>("IsOnline", new object[0]);
 			if (flag)
 			{
 				// Sharing happens only on Android when online; the hit is logged on every platform

@@ -131,6 +131,9 @@ public class GUI_InGame : MonoBehaviour {
     {
         _Scale_KillNumber.Update(Time.deltaTime);
 
+        _Alpha_Strike.Update(Time.deltaTime);
+        _UISpriteNumber_Strike.alpha = _Alpha_Strike.GetCurScalar();
+
         float fCurScale = _Scale_KillNumber.GetCurScalar();
         _UISpriteNumber_Kill.gameObject.transform.localScale = new Vector3(fCurScale, fCurScale, fCurScale);
 
@@ -234,6 +237,8 @@ public class GUI_InGame : MonoBehaviour {
         _strikeObjTweenPos.enabled = true;
         _UISpriteNumber_Strike.number = GameInfo._strikeScore;
         _blinkTimer = 3.0f;
+        _Alpha_Strike.OnStop();
+        _Alpha_Strike.OnPlay();
 
         // Sound id 19 is played only if that entry exists in the sound table.
         ExcelData_SoundInfo rInfo = ExcelDataManager.Instance.GetExcelData<ExcelData_Sound>().FindSoundInfo(19);

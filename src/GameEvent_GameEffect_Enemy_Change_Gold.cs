@@ -1,5 +1,4 @@
 using UnityEngine;
-using BrameTix;
 
 /// <summary>
 /// Effect that turns every living visible enemy into a gold drop in one pass and finishes at

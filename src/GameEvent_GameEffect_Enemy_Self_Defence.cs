@@ -1,5 +1,4 @@
 using UnityEngine;
-using BrameTix;
 
 /// <summary>
 /// Effect that makes a defensive enemy raise its guard; any other agent gets no reaction.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using BrameTix;
 
 /// <summary>
 /// Base for projectile effects: it starts the attack animation or fires at once, tracks one entry

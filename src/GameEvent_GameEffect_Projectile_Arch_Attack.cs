@@ -1,5 +1,4 @@
 using UnityEngine;
-using BrameTix;
    
 /// <summary>
 /// Arcing shot that damages on contact during flight and once more on landing, with a cross-hair at

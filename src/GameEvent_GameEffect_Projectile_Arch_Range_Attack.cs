@@ -1,5 +1,4 @@
 using UnityEngine;
-using BrameTix;
     
 /// <summary>
 /// Arcing shot that makes an area at the landing point. The area tests for hits every frame for

@@ -16,7 +16,7 @@ public class GameInfo {
     public static bool _IsInGamePlaying = false;
     public static float _TransBallSpeedPercent = 0f;
     public static int _ShieldConsumeCount = 1;
-    public static int _HanGame_Continue_Count = 0;
+    public static int _DrameTor_Continue_Count = 0;
 	public static eGameOverType _eGameOverType = eGameOverType.eGameOver_None;
     public static float _fallingSpeed = 60f;
     public static float _fallingScaleSpeed = 3f;
@@ -58,7 +58,7 @@ public class GameInfo {
         _IsGameOver = false;
         _TransBallSpeedPercent = 0f;
         _IsInGamePlaying = false;
-        _HanGame_Continue_Count = 0;
+        _DrameTor_Continue_Count = 0;
         _IsInGameContinue = false;
         _GameEffect_Trans_Combo_AddIncrease = 1;
         _GameEffect_Stone_LostNotDamageCount = 0;

@@ -49,11 +49,11 @@ public class InGame : Scene
 
 		eGameMode		eMode		= _DataStack_ModeInfo._eGameMode;
 
-		// Only the normal mode sets anything up. Other modes leave the mode, controller and
+		// Only the endless mode sets anything up. Other modes leave the mode, controller and
 		// background null, which Update tolerates.
 		switch (eMode)
 		{
-			case eGameMode.eGameMode_Normal:
+			case eGameMode.eGameMode_Endless:
 				{
 					_InGameController			= new InGameController_Normal();
 

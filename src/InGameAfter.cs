@@ -25,6 +25,11 @@ public class InGameAfter : Scene
 
 	}
 	
+	public override void Update()
+	{
+		_Timer.Update(Time.deltaTime);
+	}
+
 	public override void Destroy()
 	{
 	

@@ -756,7 +756,7 @@ public class InGameController_Normal : InGameController
 				{
 					AppInstance.Instance._SoundPlayer.EffSoundPlay(excelData_SoundInfo._FileName);
 				}
-				if (AppInstance.Instance._SceneManager.GetScene_InGame().GetGameMode().GetGameMode() == GameDefine.eGameMode.eGameMode_Normal)
+				if (AppInstance.Instance._SceneManager.GetScene_InGame().GetGameMode().GetGameMode() == eGameMode.eGameMode_Endless)
 				{
 					InGameBackGround_Normal inGameBackGround_Normal = AppInstance.Instance._SceneManager.GetScene_InGame().GetInGameBackGround() as InGameBackGround_Normal;
 					inGameBackGround_Normal.OnFence_LeftAction();
@@ -789,7 +789,7 @@ public class InGameController_Normal : InGameController
 				{
 					AppInstance.Instance._SoundPlayer.EffSoundPlay(excelData_SoundInfo2._FileName);
 				}
-				if (AppInstance.Instance._SceneManager.GetScene_InGame().GetGameMode().GetGameMode() == GameDefine.eGameMode.eGameMode_Normal)
+				if (AppInstance.Instance._SceneManager.GetScene_InGame().GetGameMode().GetGameMode() == eGameMode.eGameMode_Endless)
 				{
 					InGameBackGround_Normal inGameBackGround_Normal2 = AppInstance.Instance._SceneManager.GetScene_InGame().GetInGameBackGround() as InGameBackGround_Normal;
 					inGameBackGround_Normal2.OnFence_RightAction();
@@ -882,7 +882,7 @@ public class InGameController_Normal : InGameController
 		this._IsInGameStart = true;
 	}
 
-	public override void OnGameOver(InGameController.eGameOverType eType)
+	public override void OnGameOver(eGameOverType eType)
 	{
 		GameInfo._eGameOverType = eType;
 		GameInfo._IsGameOver = true;
@@ -892,7 +892,7 @@ public class InGameController_Normal : InGameController
 		Character_Player character_Player = AppInstance.Instance._CharacterManager.GetCharacter_Player();
 		((Action_Pattern_Player)character_Player.GetAction_Pattern()).OnAnimPlay_GameOver(eType);
 		character_Player.SetActive_Used_Skill_Attack(false);
-		if (eType != InGameController.eGameOverType.eGameOver_Ball_Pass)
+		if (eType != eGameOverType.eGameOver_Ball_Pass)
 		{
 			this._BallObject.SetBallState(BallObject.eBallState.eBallState_Ready);
 			this._BallObject.SetVisible(false);

@@ -27,10 +27,6 @@ public partial class NetworkSession : MonoBehaviour
 
         AddPacketHandler(23073, (Callback) => OnRS_EventFunc<rs_user_info>(Callback, RS_User_Info));
 
-        // The same id is registered in ScenarioNetworkInitialize, and only the Scenario event has
-        // a local handler.
-        AddPacketHandler(23193, (Callback) => OnRS_EventFunc<rs_set_user_stage_info>(Callback, RS_Set_Stage_Info));
-
         RS_User_Info += new RS_DELEGATE(Rs_UserInfo);
         RS_User_Stage_Info += new RS_DELEGATE(Rs_UserStageInfo);
     }

@@ -38,7 +38,7 @@ public sealed partial class NetworkSession : MonoBehaviour
         GameNetwork = new GameObject("GameNetWork").AddComponent<GameNetworkClient>();
         // Keeps the network object alive across scene loads so the connection and its handlers
         // survive.
-        DontDestroyOnLoad(GameNetwork);
+        DontDestroyOnLoad((GameNetworkClient)GameNetwork);
         
         AddPacketHandler(18198, (Callback) => OnRS_EventFunc<rs_update_gamefactor>(Callback, RS_UpdateFactor));
         AddPacketHandler(18194, (Callback) => OnRS_EventFunc<rs_update_shieldcount>(Callback, RS_UpdateShieldCount));
@@ -47,8 +47,6 @@ public sealed partial class NetworkSession : MonoBehaviour
         AddPacketHandler(23201, (Callback) => OnRS_EventFunc<rs_user_level_update>(Callback, RS_User_Level_Update));
         AddPacketHandler(23202, (Callback) => OnRS_EventFunc<rs_user_exp_update>(Callback, RS_User_Exp_Update));
 
-        // Login and Scenario both register id 23193; whichever registration the handler table
-        // keeps decides which event fires.
         LoginNetworkInitialize();
         ScenarioNetworkInitialize();
         InGameNetworkInitialize();
@@ -198,8 +196,8 @@ public sealed partial class NetworkSession : MonoBehaviour
 
         AppInstance.Instance._MyInfo.UserInfo.RechargeTime = proto.rechargeTime;
         AppInstance.Instance._MyInfo.UserInfoFactor.iShieldCount = proto.shieldcount;
-        // Releases the lock on request 18181 so it can be sent again.
-        AppInstance.Instance._ClientNetWork.PacketUnLock(18181);
+        // Releases the lock on request 18195 (RQ_USE_SHIELDCOUNT) so it can be sent again.
+        AppInstance.Instance._ClientNetWork.PacketUnLock(18195);
     }
 
     void Rs_User_LevelUpdate(XProtocol Protocol)

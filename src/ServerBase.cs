@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using IMNETWORK;
 
 public class ClientCharInfo
 {
@@ -175,6 +174,9 @@ public class GameNetworkClient : MonoBehaviour,NetworkClient
 		get; set;
 	}
 	public	MDPacketHandler				PacketHandler	{	get { 	return m_PacketHandler;		}	}
+	// The game server's address, a setting (stubs/GameServer listens there; port from GAME_SERVER_PORT).
+	public static string				_ServerIP = "127.0.0.1";
+	public static int					_ServerPort = int.Parse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT") ?? "20200");
 		
 	void								Start()
 	{		
@@ -267,8 +269,8 @@ public class GameNetworkClient : MonoBehaviour,NetworkClient
 	
 	public void							Connect()
 	{
-		m_Socket._iPort = 20200;
-		m_Socket._IP = "127.0.0.1";
+		m_Socket._iPort = _ServerPort;
+		m_Socket._IP = _ServerIP;
 		m_Socket.Connect(m_Socket._IP, m_Socket._iPort);
 		m_NetworkState = NetworkState.Connecting;
 	}

@@ -53,14 +53,14 @@ public class ServerData : JSON_File
 		for( int i=0; i<Count; ++i )
 		{
 			strKey = string.Concat( "tptrt_", i.ToString() );
-			_ThirtyRankingTables[(int)eRankingType.Point].Add( i, PlayerPrefs.GetInt( strKey ) );
+			_ThirtyRankingTables[(int)eRankingType.Top].Add( i, PlayerPrefs.GetInt( strKey ) );
 		}
 
 		Count = PlayerPrefs.GetInt( "tttrt_n" );
 		for( int i=0; i<Count; ++i )
 		{
 			strKey = string.Concat( "tttrt_", i.ToString() );
-			_ThirtyRankingTables[(int)eRankingType.Time].Add( i, PlayerPrefs.GetInt( strKey ) );
+			_ThirtyRankingTables[(int)eRankingType.Total].Add( i, PlayerPrefs.GetInt( strKey ) );
 		}
 
 		Count = PlayerPrefs.GetInt( "tprt_n" );
@@ -71,7 +71,7 @@ public class ServerData : JSON_File
 			rankingData._Percent = PlayerPrefs.GetFloat( strKey );
 			strKey = string.Concat( "tprt_s_", i.ToString() );
 			rankingData._Score = PlayerPrefs.GetInt( strKey );
-			_RankingTables[(int)eRankingType.Point].Add( i, rankingData );
+			_RankingTables[(int)eRankingType.Top].Add( i, rankingData );
 		}
 
 		Count = PlayerPrefs.GetInt( "ttrt_n" );
@@ -82,7 +82,7 @@ public class ServerData : JSON_File
 			rankingData._Percent = PlayerPrefs.GetFloat( strKey );
 			strKey = string.Concat( "ttrt_s_", i.ToString() );
 			rankingData._Score = PlayerPrefs.GetInt( strKey );
-			_RankingTables[(int)eRankingType.Time].Add( i, rankingData );
+			_RankingTables[(int)eRankingType.Total].Add( i, rankingData );
 		}
 
 		if( PlayerPrefs.HasKey( "VdoAdsOrder" ) )
@@ -156,8 +156,8 @@ public class ServerData : JSON_File
 		int Time = 0;
 
 		// 30단위 갯수 저장
-		PlayerPrefs.SetInt( "tptrt_n", _ThirtyRankingTables[(int)eRankingType.Point].Count );
-		foreach( var item in _ThirtyRankingTables[(int)eRankingType.Point] )
+		PlayerPrefs.SetInt( "tptrt_n", _ThirtyRankingTables[(int)eRankingType.Top].Count );
+		foreach( var item in _ThirtyRankingTables[(int)eRankingType.Top] )
 		{
 			strKey = string.Concat( "tptrt_", Point.ToString() );
 			PlayerPrefs.SetInt( strKey, item.Value );
@@ -166,8 +166,8 @@ public class ServerData : JSON_File
 		}
 
 		Point = 0;
-		PlayerPrefs.SetInt( "tttrt_n", _ThirtyRankingTables[(int)eRankingType.Time].Count );
-		foreach( var item in _ThirtyRankingTables[(int)eRankingType.Time] )		
+		PlayerPrefs.SetInt( "tttrt_n", _ThirtyRankingTables[(int)eRankingType.Total].Count );
+		foreach( var item in _ThirtyRankingTables[(int)eRankingType.Total] )		
 		{
 			// tttrt_0 : Time_Raking_Table_n
 			strKey = string.Concat( "tttrt_", Time.ToString() );
@@ -177,8 +177,8 @@ public class ServerData : JSON_File
 		}
 		
 		Point = 0;
-		PlayerPrefs.SetInt( "tprt_n", _RankingTables[(int)eRankingType.Point].Count );
-		foreach( var item in _RankingTables[(int)eRankingType.Point] )		
+		PlayerPrefs.SetInt( "tprt_n", _RankingTables[(int)eRankingType.Top].Count );
+		foreach( var item in _RankingTables[(int)eRankingType.Top] )		
 		{
 			strKey = string.Concat( "tprt_p_", Point.ToString() );
 			PlayerPrefs.SetFloat( strKey, item.Value._Percent );
@@ -189,8 +189,8 @@ public class ServerData : JSON_File
 		}
 
 		Time = 0;
-		PlayerPrefs.SetInt( "ttrt_n", _RankingTables[(int)eRankingType.Time].Count );
-		foreach( var item in _RankingTables[(int)eRankingType.Time] )		
+		PlayerPrefs.SetInt( "ttrt_n", _RankingTables[(int)eRankingType.Total].Count );
+		foreach( var item in _RankingTables[(int)eRankingType.Total] )		
 		{
 			strKey = string.Concat( "ttrt_p_", Time.ToString() );
 			PlayerPrefs.SetFloat( strKey, item.Value._Percent );

@@ -13,13 +13,36 @@ public class Used_Effect {
     protected bool                                      _IsActive                   = false;                    //발동이 되었는지.
     protected GameEvent_GameEffect                      _GameEvent_GameEffect;
     protected bool                                      _IsImmediateExecute         = false;                    //즉시 실행
+    protected bool                                      _IsAppear                   = false;                    // 등장 딜레이가 지나 이벤트가 실행되었는지.
+    protected float                                     _ElapsedTime                = 0.0f;                     // 등장 딜레이, 지속 시간 경과.
 
     public Used_Effect() 
     {
     }
 
+    /// <summary>
+    /// While active: runs the game event once _AppearDelay has passed, and ends the effect once
+    /// _KeepTime has passed after that (-1 keeps it for ever).
+    /// </summary>
     public virtual void Update()
     {
+        if (_IsActive == false)
+        {
+            return;
+        }
+
+        _ElapsedTime += Time.deltaTime;
+        if (_IsAppear == false)
+        {
+            if (_ElapsedTime >= _EffectDataInfo._AppearDelay)
+            {
+                ActiveEffect();
+            }
+        }
+        else if (_EffectDataInfo._KeepTime >= 0.0f && _ElapsedTime >= _EffectDataInfo._KeepTime)
+        {
+            ActiveEffect(false);
+        }
     }
 
     public void SetEffectInfo( Character Agent, List<Character> TargetList, ExcelData_EffectDataInfo EffectDataInfo )
@@ -34,8 +57,25 @@ public class Used_Effect {
     {
     }
 
+    /// <summary>
+    /// On: the event runs at once, or after _AppearDelay in Update. Off: an effect that had
+    /// appeared is erased.
+    /// </summary>
     protected virtual void OnActive(bool IsActive)
     {
+        if (IsActive)
+        {
+            _IsAppear = false;
+            _ElapsedTime = 0.0f;
+            if (_EffectDataInfo._AppearDelay <= 0.0f)
+            {
+                ActiveEffect();
+            }
+        }
+        else if (_IsAppear)
+        {
+            EraseEffect();
+        }
     }
 
     public virtual void SetTargetList(List<Character> TargetList)
@@ -57,7 +97,7 @@ public class Used_Effect {
     }
 
     /// <summary>
-    /// Only records the flag and notifies the subclass; no game event is created here.
+    /// Records the flag and switches the effect on or off through OnActive.
     /// </summary>
     public virtual void ActiveEffect(bool IsActive)
     {
@@ -66,9 +106,12 @@ public class Used_Effect {
         OnActive(_IsActive);
     }
 
+    /// <summary>
+    /// Switched on and past its appear delay.
+    /// </summary>
     public virtual bool IsActiveEffect()
     {
-        return _IsActive;
+        return _IsActive && _IsAppear;
     }
 
     public virtual void SetImmediateExecute(bool IsImmediateExecute)
@@ -92,6 +135,8 @@ public class Used_Effect {
     protected void ActiveEffect()
     {
         _IsActive = true;
+        _IsAppear = true;
+        _ElapsedTime = 0.0f;
         switch (_EffectDataInfo._eGameEffectType)
         {
             //Character         Any Time            Projectile
@@ -181,6 +226,7 @@ public class Used_Effect {
     protected void EraseEffect()
     {
         _IsActive = false;
+        _IsAppear = false;
 
         if(_GameEvent_GameEffect != null)
         {

@@ -252,7 +252,7 @@ public class WaveComposition
 		{
 			GameMode gameMode = inGame.GetGameMode();
 			eGameMode eMode = gameMode.GetGameMode();
-			if( eMode == eGameMode.eGameMode_Normal )
+			if( eMode == eGameMode.eGameMode_Endless )
 			{
 				NextBlock_Appear();
 			}

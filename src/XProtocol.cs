@@ -28,6 +28,20 @@ public class XProtocol
 	{
 	}
 
+	/// <summary>
+	/// The message with its field values, as the session logs it ("Receive Protocol = ...").
+	/// </summary>
+	public override string ToString()
+	{
+		string text = GetType().Name;
+		foreach (System.Reflection.FieldInfo field in GetType().GetFields())
+		{
+			object value = field.GetValue(this);
+			text += " " + field.Name + "=" + (value is System.Collections.ICollection ? "[" + ((System.Collections.ICollection)value).Count + "]" : value);
+		}
+		return text;
+	}
+
 	private void SyncFunction(byte[] DataArray)
 	{
 		if (m_Packet.MDPacketType == MDPacket.Type.Send)
@@ -88,6 +102,19 @@ public class XProtocol
 			}
 			buffer[num] = (byte)(sum ^ SCRAMBLE.Data[num2 & 0xFF]);
 		}
+	}
+
+	/// <summary>
+	/// Client messages are scrambled; only the server-internal db_* messages pass false.
+	/// </summary>
+	protected void SyncBegin()
+	{
+		SyncBegin(true);
+	}
+
+	protected void SyncEnd()
+	{
+		SyncEnd(true);
 	}
 
 	protected void Sync(ref string Text)

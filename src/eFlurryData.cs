@@ -6,7 +6,7 @@ public enum eFlurryData
     New01_InGame_Play_Time,
     New01_InGame_GameOver_WaveNumber,
     New01_InGame_Continue_WaveNumber,
-    New01_InGame_HanGame_Continue_Count,
+    New01_InGame_DrameTor_Continue_Count,
     New01_Video_Hit_Location,
     New01_Facebook_Hit,
     New01_Twitter_Hit,

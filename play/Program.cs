@@ -1,0 +1,59 @@
+// The start program: does the Unity player's part on the engine stand-in (stubs/UnityEngine).
+// It loads scene 0 ("Logo"), runs frames and reads typed commands, one a line, from stdin:
+//   wait S | tap NAME | press X Y | drag X Y | release X Y | screen | online | offline
+//   back | pause | resume | quit          ('#' lines are comments)
+using System;
+using System.Globalization;
+using UnityEngine;
+
+static class Program
+{
+	static int Main()
+	{
+		EngineHost.Echo = true;
+		EngineHost.LoadFirstScene(GameDefine._StrSceneName[0]);
+		EngineHost.RunSeconds(1f);
+		string line;
+		while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#")) continue;
+			Console.WriteLine("> " + line);
+			try { Run(line); }
+			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) { Console.WriteLine("? " + e.Message); }
+			if (line == "quit") break;
+		}
+		EngineHost.ApplicationQuit();
+		return 0;
+	}
+
+	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+	static void Run(string line)
+	{
+		string[] a = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+		string arg = line.Substring(a[0].Length).Trim();
+		switch (a[0])
+		{
+			case "wait": EngineHost.RunSeconds(F(a[1])); break;
+			case "tap": Console.WriteLine(NGUIHost.Tap(arg)); EngineHost.Frame(); break;
+			case "press": Touch(TouchPhase.Began, a); break;
+			case "drag": Touch(TouchPhase.Moved, a); break;
+			case "release": Touch(TouchPhase.Ended, a); break;
+			case "screen": Console.Write(EngineHost.Describe()); break;
+			case "online": AndroidDevice.SetOnline(true); EngineHost.Frame(); break;
+			case "offline": AndroidDevice.SetOnline(false); EngineHost.Frame(); break;
+			case "back": EngineHost.PressKey(KeyCode.Escape); EngineHost.Frame(); break;
+			case "pause": EngineHost.ApplicationPause(true); AndroidDevice.Pause(); break;
+			case "resume": AndroidDevice.Resume(); EngineHost.ApplicationPause(false); EngineHost.Frame(); break;
+			case "quit": break;
+			default: Console.WriteLine("? unknown command (wait S, tap NAME, press/drag/release X Y, screen, online, offline, back, pause, resume, quit)"); break;
+		}
+	}
+
+	static void Touch(TouchPhase phase, string[] a)
+	{
+		EngineHost.Touch(phase, new Vector2(F(a[1]), F(a[2])));
+		EngineHost.Frame();
+	}
+}

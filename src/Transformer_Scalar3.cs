@@ -1,0 +1,46 @@
+using UnityEngine;
+
+/// <summary>
+/// Tween of a Vector3: the initial value before the first event, linear between events, the
+/// last event's value after the last.
+/// </summary>
+public class Transformer_Scalar3 : Transformer
+{
+	private Vector3		_InitValue;
+
+	public Transformer_Scalar3(Vector3 InitValue)
+	{
+		_eTransformerType	= eTransformerType.eTransformerType_Scalar3;
+		_InitValue			= InitValue;
+	}
+
+	/// <summary>
+	/// The flag's meaning is not known; its only caller passes false and it changes nothing.
+	/// </summary>
+	public Transformer_Scalar3(Vector3 InitValue, bool IsUnused) : this(InitValue)
+	{
+	}
+
+	public void			AddEvent(TransformerEvent_Scalar3 eventValue)
+	{
+		base.AddEvent(eventValue);
+	}
+
+	public Vector3		GetCurScalar3()
+	{
+		int index = FindCurEventIndex();
+		if (index < 0)
+		{
+			return _InitValue;
+		}
+
+		Vector3 startValue = ((TransformerEvent_Scalar3)_EventList[index])._Value;
+		if (index == _EventList.Count - 1)
+		{
+			return startValue;
+		}
+
+		Vector3 endValue = ((TransformerEvent_Scalar3)_EventList[index + 1])._Value;
+		return startValue + (endValue - startValue) * GetRate(index);
+	}
+}

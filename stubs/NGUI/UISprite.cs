@@ -1,0 +1,37 @@
+// Replacement for NGUI's UISprite (a sprite of an atlas), written for this project from its callers:
+// spriteName, atlas, fillAmount. Described as `sprite NAME` (+ fill when below 1).
+using System.Globalization;
+using UnityEngine;
+
+public class UISprite : UIBasicSprite
+{
+	[SerializeField] UIAtlas mAtlas;
+	[SerializeField] string mSpriteName;
+
+	public UIAtlas atlas
+	{
+		get { return mAtlas; }
+		set { if (mAtlas != value) { mAtlas = value; mChanged = true; } }
+	}
+
+	public string spriteName
+	{
+		get { return mSpriteName; }
+		set { if (mSpriteName != value) { mSpriteName = value; mChanged = true; } }
+	}
+
+	public override Material material { get { return mAtlas != null ? mAtlas.spriteMaterial : null; } }
+
+	public UISpriteData GetAtlasSprite()
+	{
+		return mAtlas != null ? mAtlas.GetSprite(mSpriteName) : null;
+	}
+
+	public override string Describe()
+	{
+		if (!enabled) return null;
+		string s = "sprite " + (string.IsNullOrEmpty(mSpriteName) ? "(none)" : mSpriteName);
+		if (fillAmount < 1f) s += " fill " + fillAmount.ToString("0.00", CultureInfo.InvariantCulture);
+		return s + Visibility();
+	}
+}

@@ -1,0 +1,15 @@
+// Replacement for NGUI's UISpriteData (one sprite of an atlas, in atlas pixels), written for this
+// project from its callers (UISpriteNumber).
+[System.Serializable]
+public class UISpriteData
+{
+	public string name = "Sprite";
+	public int x;
+	public int y;
+	public int width;
+	public int height;
+	public int borderLeft;
+	public int borderRight;
+	public int borderTop;
+	public int borderBottom;
+}

@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Job 7 (video ad for +2 shields) and job 26 (offline notice) through the game's own code, from
+// the start scene to the menu, with the device stand-in behind AndroidJavaObject.
+[Collection("Engine")]
+public class DeviceTests : IDisposable
+{
+	readonly string _Dir = Path.Combine(Path.GetTempPath(), "device-tests-" + Guid.NewGuid().ToString("N"));
+	readonly string _SavedURL = WebServerCallManager._URL;
+
+	public DeviceTests()
+	{
+		Directory.CreateDirectory(_Dir);
+		EngineHost.PlayerPrefsPath = Path.Combine(_Dir, "PlayerPrefs.json");
+		EngineHost.Reset();
+		AndroidDevice.Reset();
+		WebServerCallManager._URL = "http://127.0.0.1:9/";	// no web server: the game goes on without it
+
+		EngineHost.LoadFirstScene(GameDefine._StrSceneName[0]);
+		for (int frame = 0; Menu == null; ++frame)
+		{
+			Assert.True(frame < 30 * 60, "the menu did not open");
+			EngineHost.Frame();
+		}
+		EngineHost.RunSeconds(1f);
+	}
+
+	public void Dispose()
+	{
+		WebServerCallManager._URL = _SavedURL;
+		AndroidDevice.Reset();
+		Directory.Delete(_Dir, true);
+	}
+
+	static GUI_Menu Menu
+	{
+		get
+		{
+			return AppInstance.Instance == null || AppInstance.Instance._GUI_Manager == null ? null
+				: AppInstance.Instance._GUI_Manager.GetScript<GUI_Menu>(eGUIPanel_OnlyOne.Menu);
+		}
+	}
+
+	static int Shields { get { return AppInstance.Instance._GameData.GetShieldCount(); } }
+
+	[Fact]
+	public void WatchingTheVideoAdGivesTwoShields()
+	{
+		int before = Shields;
+
+		NGUIHost.Tap("Button_Shield_Get");
+		EngineHost.RunSeconds(AndroidDevice.VideoSeconds + 1f);
+
+		Assert.Contains(EngineHost.Log, l => l.Contains("[device] showVideoAds(1) -> True"));
+		Assert.Equal(before + 2, Shields);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void OfflineShowsTheNoticeAndNoAd()
+	{
+		int before = Shields;
+
+		AndroidDevice.SetOnline(false);
+		EngineHost.RunSeconds(0.5f);
+		Assert.False(AppInstance.Instance._IsNetworkConnected);
+
+		NGUIHost.Tap("Button_Shield_Get");
+		EngineHost.RunSeconds(AndroidDevice.VideoSeconds + 1f);
+
+		Assert.DoesNotContain(EngineHost.Log, l => l.Contains("[device] showVideoAds"));
+		Assert.Contains("Offline Error", EngineHost.Describe());
+		Assert.Equal(before, Shields);
+	}
+}

@@ -1,0 +1,94 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// Issue 11: the game event manager's deferred removal, and the table-driven effects' lookup and
+// keep time, ticked by AppInstance on the engine's frames.
+[Collection("Engine")]
+public class ManagerTests
+{
+	public ManagerTests()
+	{
+		EngineHost.Reset();
+		AppInstance.CreateInstance();
+		AppInstance.Instance._GameEventManager = new GameEventManager();
+		AppInstance.Instance._Used_EffectManager = new Used_EffectManager();
+	}
+
+	class CountingEvent : GameEvent
+	{
+		public int Updates, Destroys;
+		readonly bool _EndsItself;
+
+		public CountingEvent(eGameEventType eType, bool EndsItself) { _eGameEventType = eType; _EndsItself = EndsItself; }
+		public override void Update() { Updates++; if (_EndsItself) { OnDone(); OnDone(); } }
+		public override void OnDestroy() { Destroys++; }
+	}
+
+	[Fact]
+	public void EventEndingInItsOwnUpdate_IsDestroyedOnce_AndRemovalByTypeSparesTheNewOne()
+	{
+		GameEventManager manager = AppInstance.Instance._GameEventManager;
+		CountingEvent ending = new CountingEvent(eGameEventType.eGameEvent_None, true);
+		CountingEvent shaking = new CountingEvent(eGameEventType.eGameEvent_CameraShaking, false);
+		manager.AddGameEvent(ending);
+		manager.AddGameEvent(shaking);
+
+		EngineHost.RunSeconds(0.1f);		// 3 frames
+		Assert.Equal(1, ending.Updates);
+		Assert.Equal(1, ending.Destroys);
+		Assert.Equal(3, shaking.Updates);
+
+		// InGameController_Normal's hit: the running shake goes, a new one starts at once.
+		manager.RemoveGameEvent(eGameEventType.eGameEvent_CameraShaking);
+		CountingEvent next = new CountingEvent(eGameEventType.eGameEvent_CameraShaking, false);
+		manager.AddGameEvent(next);
+		EngineHost.Frame();
+		Assert.Equal(3, shaking.Updates);
+		Assert.Equal(1, shaking.Destroys);
+		Assert.Equal(1, next.Updates);
+		Assert.Equal(0, next.Destroys);
+	}
+
+	[Fact]
+	public void EffectRows_AreFoundAfterTheirDelay_UntilTheirKeepTimeEnds_InfinityStays()
+	{
+		// Two item rows read by the first-commit table loader (21 columns).
+		ExcelData_EffectData_Item table = new ExcelData_EffectData_Item();
+		table.Load(21, 2, new string[] {
+			"1", "0", "Active", "NoDamage", "Player", "", "", "", "0", "", "0", "0", "1", "0.5", "0", "0", "0", "0", "", "", "",
+			"2", "0", "Passive", "Target_Penetration", "Stone", "", "", "", "0", "", "0", "0", "Infinity", "0", "0", "0", "0", "0", "", "", "" });
+		Used_EffectManager manager = AppInstance.Instance._Used_EffectManager;
+		Character player = new Character();		// eCharacter_Player
+		List<Character> targets = new List<Character>();
+		targets.Add(player);
+
+		// As Object_Drop_Item does on pick-up.
+		manager.Used_Effect(player, targets, table.FindItem(1)).ActiveEffect(true);
+		manager.Used_Effect(player, targets, table.FindItem(2)).ActiveEffect(true);
+		Assert.Null(manager.Used_Effect(player, targets, table.FindItem(3)));
+
+		Assert.Null(NoDamage(manager));			// 0.5 s appear delay
+		Assert.Same(table.FindItem(2), manager.IsEffectActive(eCharacterType.eCharacter_Player, eGameEffectType.Target_Penetration, eGameEffectTarget.Stone, eGameEffectApplyType.None));
+
+		EngineHost.RunSeconds(0.6f);
+		Assert.Same(table.FindItem(1), NoDamage(manager));
+		Assert.Same(table.FindItem(1), manager.IsEffectActive(player, eGameEffectType.NoDamage, eGameEffectTarget.Player, eGameEffectApplyType.None));
+		Assert.Null(manager.IsEffectActive(eCharacterType.eCharacter_Enemy, eGameEffectType.NoDamage, eGameEffectTarget.Player, eGameEffectApplyType.None));
+		Assert.Null(manager.IsEffectActive(eCharacterType.eCharacter_Player, eGameEffectType.NoDamage, eGameEffectTarget.Stone, eGameEffectApplyType.None));
+		Assert.Null(manager.IsEffectActive(eCharacterType.eCharacter_Player, eGameEffectType.NoDamage, eGameEffectTarget.Player, eGameEffectApplyType.HP));
+
+		EngineHost.RunSeconds(0.7f);			// 1.3 s: kept 1 s from its appearance at 0.5 s
+		Assert.NotNull(NoDamage(manager));
+		EngineHost.RunSeconds(0.3f);			// 1.6 s
+		Assert.Null(NoDamage(manager));
+
+		EngineHost.RunSeconds(5f);
+		Assert.NotNull(manager.IsEffectActive(eCharacterType.eCharacter_Player, eGameEffectType.Target_Penetration, eGameEffectTarget.Stone, eGameEffectApplyType.None));
+	}
+
+	static ExcelData_EffectDataInfo NoDamage(Used_EffectManager manager)
+	{
+		return manager.IsEffectActive(eCharacterType.eCharacter_Player, eGameEffectType.NoDamage, eGameEffectTarget.Player, eGameEffectApplyType.None);
+	}
+}
