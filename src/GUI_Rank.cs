@@ -84,14 +84,14 @@ public class GUI_Rank : MonoBehaviour
 			
 			for(int r = 0; r < AppInstance.Instance._ServerData._ThirtyRankingTables[i].Count; r++)
         	{
-            	// Entry r holds a higher score than entry r+1, so a score between them places at
-            	// r+1; a score equal to entry r+1 ties with it and takes its place.
+            	// Entry r (place r+1) holds a higher score than entry r+1, so a score between them
+            	// places at r+2; a score equal to entry r+1 ties with it and takes its place.
             	if(AppInstance.Instance._ServerData._ThirtyRankingTables[i].ContainsKey(r) == true
 				   && AppInstance.Instance._ServerData._ThirtyRankingTables[i].ContainsKey(r+1) == true
 				   && AppInstance.Instance._ServerData._ThirtyRankingTables[i][r] > CurrScore
 				   && AppInstance.Instance._ServerData._ThirtyRankingTables[i][r+1] <= CurrScore)
 			   	{
-					ThirtyRankChecker = r + 1;
+					ThirtyRankChecker = r + 2;
 				}
         	}
 			
@@ -247,8 +247,8 @@ public class GUI_Rank : MonoBehaviour
 				{
 					//상위 100% 점수 획득
 					_Ranking[i]._UISpriteNumber_Percent.gameObject.SetActive(true);
-					// No table interval holds the score, so it is treated as the bottom 100%. The
-					// computed goal is not used, and the label always shows 0 KP for Top 99 %.
+					// No table interval holds the score, so it is treated as the bottom 100%; the
+					// label shows the goal score for Top 99 %.
 					_Ranking[i]._UISpriteNumber_Percent.number = 100;
 					
 					int NextGoalScore = GetNextGoalScore(AppInstance.Instance._ServerData._RankingTables[i],
@@ -258,7 +258,7 @@ public class GUI_Rank : MonoBehaviour
 					
 					_Ranking[i]._UILabel_NextGoal.gameObject.SetActive(true);
 					_Ranking[i]._UILabel_NextGoal.text = string.Format("If {0} KP, \n You are Top {1} %",
-						                                               0, (int)(99));
+						                                               NextGoalScore, (int)(99));
 					_CurrPercent[i] = 100;
 					
 					_IsCurrPercent[i] = true;

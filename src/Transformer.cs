@@ -125,7 +125,7 @@ public abstract class Transformer
 		{
 			if (_EventList[i]._Time <= _CurTime)
 			{
-				if (index < 0 || _EventList[index]._Time != _EventList[i]._Time) index = i;
+				index = i;
 			}
 			else
 			{

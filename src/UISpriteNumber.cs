@@ -185,6 +185,8 @@ public class UISpriteNumber : UIWidget
     {
     }
 
+    public override string Describe() { return "number " + processedText; }
+
     
     public void ReDraw()
     {

@@ -71,23 +71,19 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// The app goes to the background (home key): Unity's OnApplicationPause(true) and the
-		/// activity's NativePause.
+		/// The app goes to the background (home key): the activity's onPause sends NativePause.
+		/// (Unity's own OnApplicationPause is EngineHost.ApplicationPause.)
 		/// </summary>
 		public static void Pause()
 		{
 			Debug.Log("[device] app paused");
-			EngineHost.ApplicationPause(true);
 			UnitySendMessage("AppInstance", "NativePause", "", 0f);
 		}
 
-		/// <summary>
-		/// The app comes back: OnApplicationPause(false) and the activity's NativeResume.
-		/// </summary>
+		/// <summary>The app comes back: the activity's onResume sends NativeResume.</summary>
 		public static void Resume()
 		{
 			Debug.Log("[device] app resumed");
-			EngineHost.ApplicationPause(false);
 			UnitySendMessage("AppInstance", "NativeResume", "", 0f);
 		}
 

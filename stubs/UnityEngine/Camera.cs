@@ -12,6 +12,8 @@ namespace UnityEngine
 		public float farClipPlane { get; set; } = 1000f;
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
+		public float depth { get; set; }
+		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 		public float aspect { get { return _aspect > 0 ? _aspect : pixelWidth / pixelHeight; } set { _aspect = value; } }
 		public float pixelWidth { get { return Screen.width * rect.width; } }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine) written for this project: the immediate-mode GUI
-// keeps nothing and draws nothing (GUI, GUIStyle, GUIStyleState, GUIContent).
+// keeps nothing and draws nothing (GUI, GUIStyle, GUIStyleState).
 namespace UnityEngine
 {
 	public class GUIStyleState

@@ -134,7 +134,7 @@ namespace UnityEngine
 				string typeName = te.GetString();
 				if (typeName == "GameObject")
 				{
-					GameObject go = BuildGameObject(root, null, ctx);
+					GameObject go = BuildGameObject(root, null, ctx, name);
 					if (go == null) return null;
 					ctx.Root = go;
 					foreach (var (target, json) in ctx.Pending) ApplyMembers(target, json, ctx);
@@ -158,9 +158,9 @@ namespace UnityEngine
 			}
 		}
 
-		static GameObject BuildGameObject(JsonElement e, Transform parent, Ctx ctx)
+		static GameObject BuildGameObject(JsonElement e, Transform parent, Ctx ctx, string defaultName)
 		{
-			string name = e.TryGetProperty("name", out JsonElement n) && n.ValueKind == JsonValueKind.String ? n.GetString() : "GameObject";
+			string name = e.TryGetProperty("name", out JsonElement n) && n.ValueKind == JsonValueKind.String ? n.GetString() : defaultName;
 			GameObject go = new GameObject(name, false);
 			if (parent != null) { go.transform._parent = parent; parent._children.Add(go.transform); }
 			foreach (JsonProperty p in e.EnumerateObject())
@@ -187,7 +187,7 @@ namespace UnityEngine
 							}
 							break;
 						case "children":
-							foreach (JsonElement ch in p.Value.EnumerateArray()) BuildGameObject(ch, go.transform, ctx);
+							foreach (JsonElement ch in p.Value.EnumerateArray()) BuildGameObject(ch, go.transform, ctx, "GameObject");
 							break;
 						default: Error(ctx, "unknown key '" + p.Name + "' on GameObject " + name); break;
 					}

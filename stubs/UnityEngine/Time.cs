@@ -4,10 +4,12 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float time { get; private set; }
+		static double _time, _realtime;   // summed in double so that n frames give n * step
+
+		public static float time { get { return (float)_time; } }
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
+		public static float realtimeSinceStartup { get { return (float)_realtime; } }
 		public static int frameCount { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 
@@ -16,12 +18,14 @@ namespace UnityEngine
 			float step = EngineHost.FrameStep;
 			frameCount++;
 			unscaledDeltaTime = step;
-			realtimeSinceStartup += step;
+			_realtime += (double)step;
 			deltaTime = step * timeScale;
-			time += deltaTime;
+			_time += (double)step * timeScale;
 		}
 		internal static void Reset()
 		{
+			_time = _realtime = 0;
+			deltaTime = unscaledDeltaTime = 0f;
 			frameCount = 0;
 			timeScale = 1f;
 		}

@@ -17,7 +17,7 @@ namespace UnityEngine
 		bool _binary;
 
 		public void AddField(string fieldName, string value) { _fields.Add((fieldName, Encoding.UTF8.GetBytes(value ?? ""), null, null)); }
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
+		public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType = null)
 		{
 			_binary = true;
 			_fields.Add((fieldName, contents ?? new byte[0], fileName ?? fieldName + ".dat", mimeType ?? "application/octet-stream"));
@@ -126,7 +126,8 @@ namespace UnityEngine
 		}
 
 		public string url { get; private set; }
-		public bool isDone { get { return _done; } }
+		// A frame waits up to its own length for a pending reply, so frame time keeps pace with the request (as on a phone).
+		public bool isDone { get { if (!_done) _task.Wait((int)(EngineHost.FrameStep * 1000)); return _done; } }
 		public string error { get { return _done ? _error : null; } }
 		public byte[] bytes { get { return _done ? _bytes : new byte[0]; } }
 		public string text
@@ -137,10 +138,6 @@ namespace UnityEngine
 				string s = Encoding.UTF8.GetString(_bytes);
 				return s.Length > 0 && s[0] == '\uFEFF' ? s.Substring(1) : s;
 			}
-		}
-		public Texture2D texture
-		{
-			get { Texture2D t = new Texture2D(2, 2); if (_done) t.LoadImage(_bytes); return t; }
 		}
 		public AssetBundle assetBundle { get { return null; } }
 		public void Dispose() { }

@@ -109,9 +109,8 @@ namespace WebServer
 				{
 				case "/user_key":
 					{
+						// A key's scores are stored when it first sends them.
 						string key = Guid.NewGuid().ToString("N");
-						_Users[key] = new Scores();
-						SaveData();
 						return JsonSerializer.Serialize(new { key });
 					}
 				case "/t_ranking":
