@@ -2,15 +2,19 @@
 // It loads scene 0 ("Logo"), runs frames and reads typed commands, one a line, from stdin:
 //   wait S | tap NAME | press X Y | drag X Y | release X Y | screen | online | offline
 //   back | pause | resume | quit          ('#' lines are comments)
+// Option: --debug-screen turns GameDefine._IsDebugScreen on (debug panel and overlay).
 using System;
 using System.Globalization;
 using UnityEngine;
 
 static class Program
 {
-	static int Main()
+	static int Main(string[] args)
 	{
+		GameDefine._IsDebugScreen = Array.IndexOf(args, "--debug-screen") >= 0;	// the developers' debug switch
 		EngineHost.Echo = true;
+		// The achievements set up on the Play Games service for this game (the Achieve table's ids).
+		AndroidDevice.DefineAchievements("ACH_01", "ACH_02", "ACH_03", "ACH_04", "ACH_05", "ACH_06", "ACH_07", "ACH_08", "ACH_09", "ACH_10", "ACH_11");
 		EngineHost.LoadFirstScene(GameDefine._StrSceneName[0]);
 		EngineHost.RunSeconds(1f);
 		string line;

@@ -9,4 +9,11 @@ public class ParticleLifeTime : MonoBehaviour
 {
 	public float		_Duration		= 1.0f;
 	public bool			_IsLoop			= false;
+
+	// What play/'s screen shows of it: the effect a person sees, and where.
+	public override string	Describe()
+	{
+		Vector3 p = transform.position;
+		return string.Format( System.Globalization.CultureInfo.InvariantCulture, "particle at ({0:0.##}, {1:0.##}, {2:0.##})", p.x, p.y, p.z );
+	}
 }

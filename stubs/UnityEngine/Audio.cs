@@ -60,7 +60,7 @@ namespace UnityEngine
 
 		public override string Describe()
 		{
-			return isPlaying ? "audio " + clip.name + (loop ? " (loop)" : "") + (mute ? " muted" : "") : null;
+			return isPlaying ? "audio " + clip.name + (loop ? " (loop)" : "") + (mute ? " muted" : "") + (volume == 0f ? " volume 0" : "") : null;
 		}
 	}
 }

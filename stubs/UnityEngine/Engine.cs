@@ -320,6 +320,7 @@ namespace UnityEngine
 				RunCoroutines(false);
 				foreach (Animation a in Live<Animation>()) if (a.IsRunning) a.Step(Time.deltaTime);
 				CallAll("LateUpdate");
+				GUI.Labels.Clear();
 				CallAll("OnGUI");
 				RunCoroutines(true);
 				foreach (var d in _destroyQueue.ToArray())

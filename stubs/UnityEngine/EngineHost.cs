@@ -70,7 +70,8 @@ namespace UnityEngine
 		{
 			StringBuilder sb = new StringBuilder();
 			foreach (GameObject go in Engine.SceneObjects())
-				if (go.transform.parent == null && go.activeInHierarchy) DescribeTree(sb, go, 0, IsUi(go));
+				if (go.transform.parent == null && go.activeInHierarchy && (IsUi(go) || Shows(go))) DescribeTree(sb, go, 0, IsUi(go));
+			foreach (string label in GUI.Labels) sb.Append(label).Append('\n');
 			return sb.ToString();
 		}
 
@@ -86,6 +87,24 @@ namespace UnityEngine
 		{
 			foreach (Component c in go._components)
 				if (c is Renderer || c is Collider || c is Animation || c is Camera) return true;
+			return false;
+		}
+
+		// Outside the UI, only objects with a world position or a description in their subtree are shown
+		// (no managers, pools or bone chains); a child at its parent's position with nothing more is left out.
+		static bool Shows(GameObject go)
+		{
+			if (IsWorldObject(go)) return true;
+			foreach (Component c in go._components) if (!c._destroyed && !string.IsNullOrEmpty(c.Describe())) return true;
+			foreach (Transform t in go.transform.Children()) if (t.gameObject.activeSelf && !t._destroyed && Shows(t.gameObject)) return true;
+			return false;
+		}
+
+		static bool ShowsChild(GameObject child, GameObject parent)
+		{
+			if (!Shows(child)) return false;
+			if (child.transform.childCount > 0 || !IsWorldObject(parent) || child.transform.position != parent.transform.position) return true;
+			foreach (Component c in child._components) if (!c._destroyed && !string.IsNullOrEmpty(c.Describe())) return true;
 			return false;
 		}
 
@@ -106,7 +125,7 @@ namespace UnityEngine
 			}
 			sb.Append('\n');
 			foreach (Transform t in go.transform.Children())
-				if (t.gameObject.activeSelf && !t._destroyed) DescribeTree(sb, t.gameObject, depth + 1, ui);
+				if (t.gameObject.activeSelf && !t._destroyed && (ui || ShowsChild(t.gameObject, go))) DescribeTree(sb, t.gameObject, depth + 1, ui);
 		}
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine) written for this project: the immediate-mode GUI
-// keeps nothing and draws nothing (GUI, GUIStyle, GUIStyleState).
+// draws nothing; the labels of the last OnGUI pass are kept for the printed screen (GUI, GUIStyle,
+// GUIStyleState).
 namespace UnityEngine
 {
 	public class GUIStyleState
@@ -19,6 +20,7 @@ namespace UnityEngine
 
 	public static class GUI
 	{
-		public static void Label(Rect position, string text, GUIStyle style) { }
+		internal static readonly System.Collections.Generic.List<string> Labels = new System.Collections.Generic.List<string>();
+		public static void Label(Rect position, string text, GUIStyle style) { Labels.Add("OnGUI label \"" + text + "\" at (" + position.x + ", " + position.y + ")"); }
 	}
 }
