@@ -7,34 +7,9 @@ using Xunit;
 // Job 7 (video ad for +2 shields) and job 26 (offline notice) through the game's own code, from
 // the start scene to the menu, with the device stand-in behind AndroidJavaObject.
 [Collection("Engine")]
-public class DeviceTests : IDisposable
+public class DeviceTests : GameRunner
 {
-	readonly string _Dir = Path.Combine(Path.GetTempPath(), "device-tests-" + Guid.NewGuid().ToString("N"));
-	readonly string _SavedURL = WebServerCallManager._URL;
-
-	public DeviceTests()
-	{
-		Directory.CreateDirectory(_Dir);
-		EngineHost.PlayerPrefsPath = Path.Combine(_Dir, "PlayerPrefs.json");
-		EngineHost.Reset();
-		AndroidDevice.Reset();
-		WebServerCallManager._URL = "http://127.0.0.1:9/";	// no web server: the game goes on without it
-
-		EngineHost.LoadFirstScene(GameDefine._StrSceneName[0]);
-		for (int frame = 0; Menu == null; ++frame)
-		{
-			Assert.True(frame < 30 * 60, "the menu did not open");
-			EngineHost.Frame();
-		}
-		EngineHost.RunSeconds(1f);
-	}
-
-	public void Dispose()
-	{
-		WebServerCallManager._URL = _SavedURL;
-		AndroidDevice.Reset();
-		Directory.Delete(_Dir, true);
-	}
+	public DeviceTests() { EngineHost.RunSeconds(1f); }
 
 	static GUI_Menu Menu
 	{

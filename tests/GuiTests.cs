@@ -6,36 +6,8 @@ using Xunit;
 // GUI_Manager's rules and the menu's buttons, from the start (Logo scene) to the title menu, on the
 // shipped panel prefabs (src/Resources/GUI/Prefabs).
 [Collection("Engine")]
-public class GuiTests : IDisposable
+public class GuiTests : GameRunner
 {
-	readonly string _Dir = Path.Combine(Path.GetTempPath(), "gui-tests-" + Guid.NewGuid().ToString("N"));
-	readonly string _SavedURL = WebServerCallManager._URL;
-
-	public GuiTests()
-	{
-		Directory.CreateDirectory(_Dir);
-		EngineHost.PlayerPrefsPath = Path.Combine(_Dir, "PlayerPrefs.json");
-		EngineHost.Reset();
-		AndroidDevice.Reset();
-		WebServerCallManager._URL = "http://127.0.0.1:9/";	// no web server: the game goes on without it
-
-		EngineHost.LoadFirstScene(GameDefine._StrSceneName[0]);
-		for (int frame = 0; AppInstance.Instance == null || AppInstance.Instance._GUI_Manager == null
-			|| Panels.GetScript<GUI_Menu>(eGUIPanel_OnlyOne.Menu) == null; ++frame)
-		{
-			Assert.True(frame < 30 * 60, "the menu did not open");
-			EngineHost.Frame();
-		}
-	}
-
-	public void Dispose()
-	{
-		WebServerCallManager._URL = _SavedURL;
-		AndroidDevice.Reset();
-		Directory.Delete(_Dir, true);
-	}
-
-	static GUI_Manager Panels { get { return AppInstance.Instance._GUI_Manager; } }
 
 	// Panels of that name under "UI Root(Clone)/Camera", once this frame's destroys are done.
 	static int Count(string panel)

@@ -7,24 +7,18 @@ using Xunit;
 // Job 12 (waves of every enemy class) through WaveComposition on the shipped wave files, and the
 // rules of the wave, pattern and animation-event files through WaveComposition and AnimEventHandler.
 [Collection("Engine")]
-public class LevelTests : IDisposable
+public class LevelTests : GameRunner
 {
-	readonly string _Dir = Path.Combine(Path.GetTempPath(), "level-tests-" + Guid.NewGuid().ToString("N"));
 	readonly string _SavedRoot = EngineHost.ResourcesRoot;
 
-	public LevelTests()
-	{
-		Directory.CreateDirectory(_Dir);
-		EngineHost.PlayerPrefsPath = Path.Combine(_Dir, "PlayerPrefs.json");
-		EngineHost.Reset();
-	}
+	public LevelTests() : base(false) {}
 
-	public void Dispose()
+	public override void Dispose()
 	{
 		EngineHost.ResourcesRoot = _SavedRoot;
 		GameInfo._CurrWave = 1;
 		AnimEventHandler.ClearLoadModelList();
-		Directory.Delete(_Dir, true);
+		base.Dispose();
 	}
 
 	// A game mode that records what WaveComposition hands it instead of spawning enemies.

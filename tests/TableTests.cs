@@ -7,24 +7,9 @@ using Xunit;
 // Job 1 (launch: the tables load in the Logo scene) through ExcelDataManager on the shipped
 // files, and the layout rules every ExcelData_*.Load rests on.
 [Collection("Engine")]
-public class TableTests : IDisposable
+public class TableTests : GameRunner
 {
-	readonly string _Dir = Path.Combine(Path.GetTempPath(), "table-tests-" + Guid.NewGuid().ToString("N"));
-	readonly string _SavedURL = WebServerCallManager._URL;
-
-	public TableTests()
-	{
-		Directory.CreateDirectory(_Dir);
-		EngineHost.PlayerPrefsPath = Path.Combine(_Dir, "PlayerPrefs.json");
-		EngineHost.Reset();
-		WebServerCallManager._URL = "http://127.0.0.1:9/";	// no web server needed here
-	}
-
-	public void Dispose()
-	{
-		WebServerCallManager._URL = _SavedURL;
-		Directory.Delete(_Dir, true);
-	}
+	public TableTests() : base(false) {}
 
 	static T Table<T>() where T : ExcelData_Base, new()
 	{
