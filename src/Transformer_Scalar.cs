@@ -1,5 +1,5 @@
 /// <summary>
-/// Tween of one float: the initial value before the first event, linear between events, the
+/// Tween of one float: linear from the initial value at time 0 to the first event and between events, the
 /// last event's value after the last.
 /// </summary>
 public class Transformer_Scalar : Transformer
@@ -22,7 +22,12 @@ public class Transformer_Scalar : Transformer
 		int index = FindCurEventIndex();
 		if (index < 0)
 		{
-			return _InitValue;
+			// From the initial value at time 0 to the first event (a mover with one event slides).
+			if (_EventList.Count == 0)
+			{
+				return _InitValue;
+			}
+			return _InitValue + (((TransformerEvent_Scalar)_EventList[0])._Value - _InitValue) * (_CurTime / _EventList[0]._Time);
 		}
 
 		float startValue = ((TransformerEvent_Scalar)_EventList[index])._Value;

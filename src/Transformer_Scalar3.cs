@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Tween of a Vector3: the initial value before the first event, linear between events, the
+/// Tween of a Vector3: linear from the initial value at time 0 to the first event and between events, the
 /// last event's value after the last.
 /// </summary>
 public class Transformer_Scalar3 : Transformer
@@ -31,7 +31,12 @@ public class Transformer_Scalar3 : Transformer
 		int index = FindCurEventIndex();
 		if (index < 0)
 		{
-			return _InitValue;
+			// From the initial value at time 0 to the first event (a mover with one event slides).
+			if (_EventList.Count == 0)
+			{
+				return _InitValue;
+			}
+			return _InitValue + (((TransformerEvent_Scalar3)_EventList[0])._Value - _InitValue) * (_CurTime / _EventList[0]._Time);
 		}
 
 		Vector3 startValue = ((TransformerEvent_Scalar3)_EventList[index])._Value;

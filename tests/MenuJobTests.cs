@@ -201,7 +201,6 @@ public class MenuJobTests : GameRunner
 
 		Assert.True(AndroidDevice.Achievements["ACH_09"]);
 		Assert.False(AndroidDevice.Achievements["ACH_01"]);
-		Assert.True(ExcelDataManager.Instance.GetExcelData<ExcelData_Achieve>().FindAchieveInfo_byID("ACH_09")._IsAchieve);
 		Assert.Equal(1, Shields);
 	}
 

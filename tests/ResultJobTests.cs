@@ -13,13 +13,18 @@ public class ResultJobTests : GameRunner
 	public void Scratch()
 	{
 		Tap("Button_Play");
-		Run(11);
-		var ctl = (InGameController_Normal)AppInstance.Instance._SceneManager.GetScene_InGame().GetInGameController();
-		var ball = ctl.GetBallObject();
-		_Out.WriteLine("state " + ball.GetBallState() + " visible " + ball.IsVisible() + " pause " + GameInfo._IsInGamePause + " over " + GameInfo._IsGameOver);
-		var ray = Camera.main.ScreenPointToRay(new Vector3(360, 900, 0));
-		RaycastHit hit;
-		_Out.WriteLine("ray " + ray.origin + ray.direction + " hit " + Physics.Raycast(ray, out hit, 100000f, 1 << LayerMask.NameToLayer("LandScape")) + " " + hit.point);
-		_Out.WriteLine("touch " + (UICamera.currentTouch == null ? "null" : "" + UICamera.currentTouch.current));
+		RunUntil(() => Panels.GetScript<GUI_Continue>(eGUIPanel_OnlyOne.Continue) != null, 120, "no continue");
+		Tap("Button_HideContinue"); Tap("Button_HideContinue");
+		RunUntil(() => Panels.GetScript<GUI_GameResult>(eGUIPanel_OnlyOne.GameResult) != null, 5, "no result");
+		Run(1);
+		Tap("Button_Play");
+		for (int f = 0; f < 30 * 12; f++)
+		{
+			EngineHost.Frame();
+			bool st = Panels.GetScript<GUI_InGame_Start>(eGUIPanel_OnlyOne.InGame_Start) != null;
+			bool sh = Panels.GetScript<GUI_InGame_StartHelp>(eGUIPanel_OnlyOne.InGame_StartHelp) != null;
+			if (f % 5 == 0 || sh) _Out.WriteLine(f + " t=" + Time.time + " ts=" + Time.timeScale + " start=" + st + " help=" + sh + " pause=" + GameInfo._IsInGamePause);
+			if (sh) break;
+		}
 	}
 }

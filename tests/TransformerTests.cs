@@ -84,8 +84,8 @@ public class TransformerTests
 		move.SetCallback((index, ev) => payloads.Add(ev._object), ev => last = ev);
 		move.OnPlay();
 
-		move.Update(0.5f);
-		Assert.Equal(Vector3.one, move.GetCurScalar3());
+		move.Update(0.5f);					// half way from the initial value (time 0) to a
+		Assert.Equal(new Vector3(0.5f, 0.5f, 5.5f), move.GetCurScalar3());
 		move.Update(1.5f);					// t = 2, half way from a to b
 		Assert.Equal(2f, move.GetCurScalar3().x, 4);
 		Assert.Equal(20f, move.GetCurScalar3().z, 4);

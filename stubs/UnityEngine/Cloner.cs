@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine) written for this project: Instantiate. A GameObject
 // tree is copied with every component's fields; references to objects and components inside the
 // copied tree are re-pointed to the copies, lists and arrays are copied, serializable classes are
-// copied deeply, assets (materials, clips, textures...) stay shared.
+// copied deeply, instances of other classes are not copied (the clone keeps its own, as Unity does),
+// assets (materials, clips, textures...) stay shared.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -79,7 +80,10 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(Fields))
 				{
 					if (f.IsLiteral || (f.Attributes & FieldAttributes.NotSerialized) != 0 || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
-					f.SetValue(dst, CopyValue(f.GetValue(src), map, 0));
+					object v = f.GetValue(src), c = CopyValue(v, map, 0);
+					// Unity does not serialize an instance of a plain (non-[Serializable]) class: the clone keeps its own.
+					if (c != null && ReferenceEquals(c, v) && !(c is Object) && !(c is string) && !c.GetType().IsValueType) continue;
+					f.SetValue(dst, c);
 				}
 		}
 
