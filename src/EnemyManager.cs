@@ -532,7 +532,7 @@ public class EnemyManager
 				{
 					if(charEnemy.GetModelFileName() == "Ene01" || charEnemy.GetModelFileName() == "Ene02")
 					{
-						bEvisionSkip = false;
+						bEvisionSkip = true;
 						iNumEviston--;
 					}
 				}

@@ -204,7 +204,7 @@ public class GUI_Continue : MonoBehaviour
 			this._Timer_ContinueTime.OnStop();
 			AppInstance.Instance._GUI_Manager.DeAttach(eGUIPanel_OnlyOne.Continue);
 			AppInstance.Instance._GUI_Manager.Attach<GUI_GameResult>(eGUIPanel_OnlyOne.GameResult);
-			AppInstance.Instance._GUI_Manager.Attach<GUI_Menu>(eGUIPanel_OnlyOne.Menu);
+			AppInstance.Instance._GUI_Manager.Attach<GUI_Menu>(eGUIPanel_OnlyOne.Menu).SetIsInitScene(false);
 		}
 	}
 
@@ -212,7 +212,7 @@ public class GUI_Continue : MonoBehaviour
 	{
 		AppInstance.Instance._GUI_Manager.DeAttach(eGUIPanel_OnlyOne.Continue);
 		AppInstance.Instance._GUI_Manager.Attach<GUI_GameResult>(eGUIPanel_OnlyOne.GameResult);
-		AppInstance.Instance._GUI_Manager.Attach<GUI_Menu>(eGUIPanel_OnlyOne.Menu);
+		AppInstance.Instance._GUI_Manager.Attach<GUI_Menu>(eGUIPanel_OnlyOne.Menu).SetIsInitScene(false);
 	}
 
 	public void OnShowVideoAds(bool IsShowVideoAds)

@@ -34,7 +34,7 @@ public class GUI_GameOver : MonoBehaviour
 		if (GameInfo._AdsContinue)
 		{
 			AppInstance.Instance._GUI_Manager.Attach<GUI_GameResult>(eGUIPanel_OnlyOne.GameResult);
-			AppInstance.Instance._GUI_Manager.Attach<GUI_Menu>(eGUIPanel_OnlyOne.Menu);
+			AppInstance.Instance._GUI_Manager.Attach<GUI_Menu>(eGUIPanel_OnlyOne.Menu).SetIsInitScene(false);
 			GameInfo._AdsContinue = false;
 		}
 		else
