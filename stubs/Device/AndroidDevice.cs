@@ -36,7 +36,12 @@ namespace UnityEngine
 		public static IList<string> Tweets { get { return _Tweets; } }
 		public static IDictionary<string, bool> Achievements { get { return _Achievements; } }
 
-		/// <summary>Back to a fresh phone: online, signed out of everything, nothing unlocked.</summary>
+		static AndroidDevice() { LoadAccount(); }
+
+		/// <summary>
+		/// Back to a fresh phone: online, signed out of everything; the Play Games account keeps
+		/// only the unlocks saved beside the PlayerPrefs file.
+		/// </summary>
 		public static void Reset()
 		{
 			_Online = true;
@@ -44,6 +49,21 @@ namespace UnityEngine
 			_Achievements.Clear();
 			_Tweets.Clear();
 			_Activity = null;
+			LoadAccount();
+		}
+
+		// The Play Games account's unlocks outlive the app, as the service keeps them: one id a
+		// line in a file beside the PlayerPrefs file.
+		static string AccountPath
+		{
+			get { return System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(EngineHost.PlayerPrefsPath)), "GooglePlayAccount.txt"); }
+		}
+
+		static void LoadAccount()
+		{
+			if (System.IO.File.Exists(AccountPath))
+				foreach (string id in System.IO.File.ReadAllLines(AccountPath))
+					if (id.Length != 0) _Achievements[id] = true;
 		}
 
 		/// <summary>
@@ -178,6 +198,7 @@ namespace UnityEngine
 				if (!_Online || !_GooglePlaySignedIn)
 					return false;
 				_Achievements[(string)args[0]] = true;
+				System.IO.File.WriteAllLines(AccountPath, _Achievements.Where(a => a.Value).Select(a => a.Key));
 				return true;
 
 			case "GooglePlayGame_ShowAchieve":
