@@ -32,6 +32,9 @@ public class DeviceTests : GameRunner
 
 		Assert.Contains(EngineHost.Log, l => l.Contains("[device] showVideoAds(1) -> True"));
 		Assert.Equal(before + 2, Shields);
+		Assert.Equal(before + 2, PlayerPrefs.GetInt("sldc"));		// NGUI_Helper.PlusShieldCount saves,
+		Assert.Equal(before + 2, Helper.FindChildGameObject(Menu.gameObject, "Number_Shield").GetComponent<UISpriteNumber>().number);
+		Assert.Contains("Thanks !!", EngineHost.Describe());		// refreshes the menu and tells
 		Assert.Equal(1f, Time.timeScale);
 	}
 

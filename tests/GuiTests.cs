@@ -3,8 +3,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// GUI_Manager's rules and the menu's buttons, from the start (Logo scene) to the title menu, on the
-// shipped panel prefabs (src/Resources/GUI/Prefabs).
+// Job 4 (help) and job 29 (back key), and GUI_Manager's slot rules, from the start (Logo scene) to
+// the title menu, on the shipped panel prefabs (src/Resources/GUI/Prefabs).
 [Collection("Engine")]
 public class GuiTests : GameRunner
 {
@@ -19,48 +19,31 @@ public class GuiTests : GameRunner
 		return n;
 	}
 
+	// Job 4.
 	[Fact]
-	public void MenuButtonsOpenHelpRankAndLoading()
+	public void HelpButtonOpensHelp_AroundShowsItsPicture_XClosesIt()
 	{
 		Assert.StartsWith("tapped", NGUIHost.Tap("Button_Help"));
-		Assert.NotNull(Panels.GetScript<GUI_Help>(eGUIPanel_OnlyOne.Help));
+		GUI_Help help = Panels.GetScript<GUI_Help>(eGUIPanel_OnlyOne.Help);
+		UITexture picture = Helper.FindChildGameObject(help.gameObject, "Button_Around").GetComponent<UITexture>();
+		Assert.Null(picture.mainTexture);
+		NGUIHost.Tap("Button_Around");
+		Assert.Equal("Help_01", picture.mainTexture.name);	// through the clone's own tweenTarget
 		NGUIHost.Tap("Button_X");
 		Assert.Null(Panels.GetScript<GUI_Help>(eGUIPanel_OnlyOne.Help));
-
-		NGUIHost.Tap("Button_Rank");
-		Assert.NotNull(Panels.GetScript<GUI_Rank>(eGUIPanel_OnlyOne.Rank));
-		NGUIHost.Tap("Button_X");
-
-		NGUIHost.Tap("Button_Play");
-		EngineHost.Frame();
-		Assert.Equal(eSceneType.eSceneType_InGame, AppInstance.Instance._SceneManager._eCurrSceneType);
-		Assert.NotNull(Panels.GetScript<GUI_Loading>(eGUIPanel_OnlyOne.Loading));	// kept across the scene change
-		Assert.Null(Panels.GetScript<GUI_Menu>(eGUIPanel_OnlyOne.Menu));
-		Assert.Equal(0, Count("Menu"));
-		Assert.Equal(1, Count("Loading"));
-
-		EngineHost.RunSeconds(5f);	// InGame detaches Loading once its assets are loaded
-		Assert.Null(Panels.GetScript<GUI_Loading>(eGUIPanel_OnlyOne.Loading));
-		Assert.NotNull(Panels.GetScript<GUI_InGame>(eGUIPanel_OnlyOne.InGame));
+		Assert.Equal(0, Count("Help"));
 	}
 
 	[Fact]
-	public void OneSlotHoldsOnePanelAndGetScriptIsNullAfterDeAttach()
+	public void OneSlotHoldsOnePanel_MultiPanelsAreKeyedById()
 	{
 		GUI_Help help = Panels.Attach_ToModal<GUI_Help>(eGUIPanel_OnlyOne.Help);
 		Assert.Same(help, Panels.Attach_ToModal<GUI_Help>(eGUIPanel_OnlyOne.Help));
-		Assert.Same(help, Panels.GetScript<GUI_Help>(eGUIPanel_OnlyOne.Help));
 		Assert.Equal(1, Count("Help"));
-
 		Panels.DeAttach(eGUIPanel_OnlyOne.Help);
-		Assert.Null(Panels.GetScript<GUI_Help>(eGUIPanel_OnlyOne.Help));
 		Assert.Equal(0, Count("Help"));
 		Assert.Equal(1, Count("Menu"));
-	}
 
-	[Fact]
-	public void MultiPanelsAreKeyedById()
-	{
 		Panels.Attach_ToModal<GUI_NotifyMessage>("A", eGUIPanel_Multi.NotifyMessage).Initialize("A", "first", GUI_NotifyMessage.eMessageBoxStyle.eMB_Ok);
 		Panels.Attach_ToModal<GUI_NotifyMessage>("B", eGUIPanel_Multi.NotifyMessage).Initialize("B", "second", GUI_NotifyMessage.eMessageBoxStyle.eMB_Ok);
 		Panels.Attach_ToModal<GUI_NotifyMessage>("A", eGUIPanel_Multi.NotifyMessage).Initialize("A", "first again", GUI_NotifyMessage.eMessageBoxStyle.eMB_Ok);
@@ -94,19 +77,5 @@ public class GuiTests : GameRunner
 		EngineHost.Frame();
 		NGUIHost.Tap("OkANDCancel/Ok_Button");
 		Assert.True(EngineHost.QuitRequested);
-	}
-
-	[Fact]
-	public void PlusShieldCountSavesRefreshesTheMenuAndTells()
-	{
-		int before = AppInstance.Instance._GameData.GetShieldCount();
-
-		NGUI_Helper.PlusShieldCount(2, "Thanks !!", true);
-
-		Assert.Equal(before + 2, AppInstance.Instance._GameData.GetShieldCount());
-		Assert.Equal(before + 2, PlayerPrefs.GetInt("sldc"));
-		GameObject menu = Panels.GetScript<GUI_Menu>(eGUIPanel_OnlyOne.Menu).gameObject;
-		Assert.Equal(before + 2, Helper.FindChildGameObject(menu, "Number_Shield").GetComponent<UISpriteNumber>().number);
-		Assert.Contains("Thanks !!", EngineHost.Describe());
 	}
 }

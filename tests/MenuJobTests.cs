@@ -7,7 +7,7 @@ using WebServer;
 using Xunit;
 
 // The menu's jobs (PLAN.md 1-8, 20-21, 24-25, 27-28), from the start scene as play/ runs it.
-// Covered elsewhere: job 4 GuiTests.MenuButtonsOpenHelpRankAndLoading, job 7
+// Covered elsewhere: job 4 GuiTests.HelpButtonOpensHelp_AroundShowsItsPicture_XClosesIt, job 7
 // DeviceTests.WatchingTheVideoAdGivesTwoShields, job 26 DeviceTests.OfflineShowsTheNoticeAndNoAd,
 // job 29 GuiTests.BackKeyAsksBeforeQuittingUnlessAnAdShows.
 [Collection("Engine")]
@@ -69,8 +69,10 @@ public class MenuJobTests : GameRunner
 
 		RunUntil(() => Panels.GetScript<GUI_Menu>(eGUIPanel_OnlyOne.Menu) != null, 10, "the menu did not open");
 		Assert.Null(Panels.GetScript<GUI_Logo>(eGUIPanel_OnlyOne.Logo));
+		Assert.NotNull(GameObject.Find("AppInstance"));	// kept through Logo -> Init (DontDestroyOnLoad)
 		Assert.Contains("audio BGM_Title (loop)", EngineHost.Describe());
 		Assert.True(Facebook.FB.IsInitialized);
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	[Fact]
@@ -125,6 +127,21 @@ public class MenuJobTests : GameRunner
 		Assert.StartsWith("If 900 KP", Helper.FindChildGameObject(rank.gameObject, "Top").transform.FindChild("Next_Goal").GetComponent<UILabel>().text);
 	}
 
+	// GUI_Rank: a score under every table row is the bottom 100%, and the label names the goal score.
+	[Fact]
+	public void RankBelowEveryRowShowsTheGoalForTop99Percent()
+	{
+		StartWebServer(("a", 900), ("b", 100));
+		StartToMenu();
+		RunUntil(() => Logged("WebServerCallManager : ranking tables Top 2/"), 10, "no ranking reply");
+
+		Tap("Button_Rank");
+		GUI_Rank rank = Panels.GetScript<GUI_Rank>(eGUIPanel_OnlyOne.Rank);
+		string goal = Helper.FindChildGameObject(rank.gameObject, "Top").transform.FindChild("Next_Goal").GetComponent<UILabel>().text;
+		Assert.EndsWith("You are Top 99 %", goal);
+		Assert.DoesNotContain("If 0 KP", goal);
+	}
+
 	[Fact]
 	public void Job06_AchievementsButtonOpensThePlayGamesList()
 	{
@@ -142,6 +159,12 @@ public class MenuJobTests : GameRunner
 		StartToMenu();
 		Assert.StartsWith("tapped", Tap("Anchor_Bottom/Button"));
 		Assert.True(Logged("OpenURL http://mobileportal.example/log/viking/crosspromotion/index.php?userid=k1"));
+
+		// The banner flips every few seconds; its tween's end (GUI_Menu.OnFlipImg) rearms the next flip.
+		TweenRotation flip = Helper.FindChildGameObject(Panels.GetScript<GUI_Menu>(eGUIPanel_OnlyOne.Menu).gameObject, "Anchor_Bottom").transform.FindChild("Button").GetComponent<TweenRotation>();
+		RunUntil(() => flip.enabled, 5, "the banner did not flip");
+		RunUntil(() => !flip.enabled, 1, "the flip did not end");
+		RunUntil(() => flip.enabled, 5, "the banner did not flip again");
 	}
 
 	[Fact]

@@ -45,21 +45,6 @@ public class NetworkTests : IDisposable
 	}
 
 	[Fact]
-	public void Packet_HeaderHoldsSizeAndId_BodyFromByte4_ReceiveCopies()
-	{
-		byte[] bytes = Encode(new rs_user_level_update { userlevel = 9 });
-		Assert.Equal(8, bytes.Length);
-		Assert.Equal(8, BitConverter.ToInt16(bytes, 0));
-		Assert.Equal(23201, new MDProtocol(bytes).Cmd);
-
-		MDPacket received = new MDPacket(bytes, 0, bytes.Length);
-		Array.Clear(bytes, 0, bytes.Length);			// the socket clears its buffer after the callback
-		rs_user_level_update proto = new rs_user_level_update();
-		proto.ProcessPacket(received);
-		Assert.Equal(9u, proto.userlevel);
-	}
-
-	[Fact]
 	public void Message_RoundTrip_IsScrambled_AndReadsBackEveryField()
 	{
 		rs_user_info sent = new rs_user_info { level = 5, Exp = 120, RechargeTime = -3, selectcharid = 1001001005, selectslotid = 1, selectstoneid = 1003001010 };
@@ -79,6 +64,8 @@ public class NetworkTests : IDisposable
 		Assert.Empty(read.unitlist);
 	}
 
+	// Framing by the size in the header, the id after it, and packets copied out of the socket's
+	// buffer (it clears it after each callback, before these are read).
 	[Fact]
 	public void Socket_SplitPacket_AndTwoPacketsInOneRead_ComeOutWhole()
 	{

@@ -70,7 +70,10 @@ public class PlayJobTests : GameRunner
 	public void Job09_PlayLoadsTheArena_TheGateRises_StartMessageThenWaveOne()
 	{
 		Tap("Button_Play");
-		Assert.NotNull(Panels.GetScript<GUI_Loading>(eGUIPanel_OnlyOne.Loading));
+		EngineHost.Frame();
+		Assert.Equal("InGame", Application.loadedLevelName);
+		Assert.NotNull(Panels.GetScript<GUI_Loading>(eGUIPanel_OnlyOne.Loading));	// kept across the scene change
+		Assert.Null(Panels.GetScript<GUI_Menu>(eGUIPanel_OnlyOne.Menu));
 		RunUntil(() => Panels.GetScript<GUI_InGame_Start>(eGUIPanel_OnlyOne.InGame_Start) != null, 10, "no start message");
 		Assert.Null(Panels.GetScript<GUI_Loading>(eGUIPanel_OnlyOne.Loading));
 		Assert.NotNull(Hero.GetCharacterGameObject());

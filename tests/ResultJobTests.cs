@@ -97,6 +97,9 @@ public class ResultJobTests : GameRunner
 	{
 		StartGame();
 		LoseToContinue();
+		Assert.Equal(0, Number("Continue(Clone)/Anchor_Center/Number_Shield_Total"));
+		Assert.False(Shown("Continue(Clone)/Anchor_Center/Button_Shield_Continue"));	// too few shields: only the video
+		Assert.EndsWith("inactive", Tap("Button_Shield_Continue"));
 		Assert.StartsWith("tapped", Tap("Button_Ads_Free"));
 		Run(4);							// the video plays to its end
 		Assert.Null(Continue);
@@ -134,18 +137,6 @@ public class ResultJobTests : GameRunner
 		Run(3);
 		Assert.Null(Continue);
 		Assert.NotNull(Result);
-	}
-
-	[Fact]
-	public void TooFewShieldsOfferTheVideoInsteadOfTheShieldContinue()
-	{
-		StartGame();
-		LoseToContinue();
-		Assert.Equal(0, Number("Continue(Clone)/Anchor_Center/Number_Shield_Total"));
-		Assert.False(Shown("Continue(Clone)/Anchor_Center/Button_Shield_Continue"));
-		Assert.True(Shown("Continue(Clone)/Anchor_Center/Button_Ads_Free"));
-		Assert.EndsWith("inactive", Tap("Button_Shield_Continue"));
-		Assert.NotNull(Continue);
 	}
 
 	[Fact]
