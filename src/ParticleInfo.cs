@@ -9,7 +9,6 @@ public class ParticleInfo
 {
 	public delegate void	OnDoneParticle(ParticleInfo particleInfo);
 
-	private string			_Name;
 	private GameObject		_GameObject;
 	private object			_ParametaData;
 	private EventInfo		_EventInfo			= null;
@@ -24,9 +23,8 @@ public class ParticleInfo
 	private OnDoneParticle	_OnDoneParticle		= null;
 	private bool			_IsLoaded			= false;
 
-	public ParticleInfo(string Name, GameObject gameObject, object ParametaData)
+	public ParticleInfo(GameObject gameObject, object ParametaData)
 	{
-		_Name			= Name;
 		_GameObject		= gameObject;
 		_ParametaData	= ParametaData;
 		_IsLoaded		= (_GameObject != null);
@@ -41,8 +39,6 @@ public class ParticleInfo
 			}
 		}
 	}
-
-	public string			GetName()				{ return _Name; }
 	public GameObject		GetGameObject()			{ return _GameObject; }
 	public object			GetParametaData()		{ return _ParametaData; }
 	public EventInfo		GetEventInfo()			{ return _EventInfo; }

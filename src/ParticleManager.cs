@@ -56,7 +56,7 @@ public class ParticleManager
 			Debug.LogWarning("Particle not found : " + Name);
 		}
 
-		ParticleInfo particleInfo = new ParticleInfo(Name, go, ParametaData);
+		ParticleInfo particleInfo = new ParticleInfo(go, ParametaData);
 		particleInfo.SetPosition(vPos);
 		particleInfo.SetRotation(rot);
 		particleInfo.OnPlay();

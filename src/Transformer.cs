@@ -11,7 +11,6 @@ public abstract class Transformer
 	public delegate void	OnCompleteEventDone(TransformerEvent eventValue);
 
 	protected List<TransformerEvent>	_EventList				= new List<TransformerEvent>();
-	protected eTransformerType			_eTransformerType;
 	protected eTransformerState			_eTransformerState		= eTransformerState.eTransformerState_Stop;
 	protected float						_CurTime				= 0.0f;
 	protected int						_NextEventIndex			= 0;		// 다음에 지나갈 이벤트.

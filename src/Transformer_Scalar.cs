@@ -8,7 +8,6 @@ public class Transformer_Scalar : Transformer
 
 	public Transformer_Scalar(float InitValue)
 	{
-		_eTransformerType	= eTransformerType.eTransformerType_Scalar;
 		_InitValue			= InitValue;
 	}
 

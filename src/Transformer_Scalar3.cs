@@ -10,7 +10,6 @@ public class Transformer_Scalar3 : Transformer
 
 	public Transformer_Scalar3(Vector3 InitValue)
 	{
-		_eTransformerType	= eTransformerType.eTransformerType_Scalar3;
 		_InitValue			= InitValue;
 	}
 

@@ -21,17 +21,12 @@ namespace UnityEngine
 		static bool _Online = true;
 		static bool _GooglePlaySignedIn;
 		static bool _TwitterSignedIn;
-		static bool _BannerShown;
 		static bool _ShortcutAdded;
 		static bool _AdShowing;
 		static readonly Dictionary<string, bool> _Achievements = new Dictionary<string, bool>();
 		static readonly List<string> _Tweets = new List<string>();
 		static AndroidJavaObject _Activity;
 
-		public static bool IsOnline { get { return _Online; } }
-		public static bool GooglePlaySignedIn { get { return _GooglePlaySignedIn; } }
-		public static bool TwitterSignedIn { get { return _TwitterSignedIn; } }
-		public static bool BannerShown { get { return _BannerShown; } }
 		public static bool ShortcutAdded { get { return _ShortcutAdded; } }
 		public static IList<string> Tweets { get { return _Tweets; } }
 		public static IDictionary<string, bool> Achievements { get { return _Achievements; } }
@@ -45,7 +40,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			_Online = true;
-			_GooglePlaySignedIn = _TwitterSignedIn = _BannerShown = _ShortcutAdded = _AdShowing = false;
+			_GooglePlaySignedIn = _TwitterSignedIn = _ShortcutAdded = _AdShowing = false;
 			_Achievements.Clear();
 			_Tweets.Clear();
 			_Activity = null;
@@ -150,12 +145,10 @@ namespace UnityEngine
 
 			case "showBanner":
 				NeedArgs(method, args, 0);
-				_BannerShown = true;
 				return null;
 
 			case "hideBanner":
 				NeedArgs(method, args, 0);
-				_BannerShown = false;
 				return null;
 
 			// Google Play Games

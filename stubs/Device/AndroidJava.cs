@@ -19,8 +19,6 @@ namespace UnityEngine
 			_ClassName = className;
 		}
 
-		public string ClassName { get { return _ClassName; } }
-
 		public T GetStatic<T>(string fieldName)
 		{
 			return (T)AndroidDevice.GetStatic(_ClassName, fieldName);

@@ -14,9 +14,7 @@ namespace Facebook
 
 	public enum HttpMethod
 	{
-		GET,
 		POST,
-		DELETE,
 	}
 
 	public class FBResult
@@ -29,7 +27,7 @@ namespace Facebook
 
 		public string Error { get; private set; }
 		public string Text { get; private set; }
-		public Texture2D Texture { get; private set; }
+		public Texture2D Texture { get; }
 	}
 
 	public sealed class FB

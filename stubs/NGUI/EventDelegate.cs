@@ -18,9 +18,6 @@ public class EventDelegate
 		mMethodName = methodName;
 	}
 
-	public MonoBehaviour target { get { return mTarget; } }
-	public string methodName { get { return mMethodName; } }
-
 	// False once the target is destroyed.
 	public bool isValid
 	{

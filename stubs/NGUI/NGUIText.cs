@@ -4,7 +4,6 @@ public static class NGUIText
 {
 	public enum Alignment
 	{
-		Automatic,
 		Left,
 		Center,
 		Right,

@@ -9,8 +9,6 @@ public class UIAtlas : MonoBehaviour
 	public Material spriteMaterial;
 	public bool premultipliedAlpha;
 
-	public Texture texture { get { return spriteMaterial != null ? spriteMaterial.mainTexture : null; } }
-
 	// null when the atlas has no sprite of that name.
 	public UISpriteData GetSprite(string name)
 	{

@@ -9,7 +9,6 @@ public class UICamera : MonoBehaviour
 	{
 		// The object under the touch (null: the touch is not on the interface).
 		public GameObject current;
-		public Vector2 pos;
 	}
 
 	// The touch being processed; null outside event processing.

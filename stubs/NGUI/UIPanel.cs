@@ -10,12 +10,6 @@ public class UIPanel : UIRect
 
 	[System.NonSerialized] internal readonly List<UIWidget> widgets = new List<UIWidget>();
 
-	public float alpha
-	{
-		get { return mAlpha; }
-		set { mAlpha = Mathf.Clamp01(value); }
-	}
-
 	// This panel's alpha times the alpha of the panels above it.
 	public float finalAlpha
 	{

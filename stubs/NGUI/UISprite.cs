@@ -1,5 +1,6 @@
 // Replacement for NGUI's UISprite (a sprite of an atlas), written for this project from its callers:
-// spriteName, atlas, fillAmount. Described as `sprite NAME` (+ fill when below 1).
+// spriteName, fillAmount; its atlas (mAtlas) comes from the view files. Described as `sprite NAME`
+// (+ fill when below 1).
 using System.Globalization;
 using UnityEngine;
 
@@ -8,12 +9,6 @@ public class UISprite : UIBasicSprite
 	[SerializeField] UIAtlas mAtlas;
 	[SerializeField] string mSpriteName;
 
-	public UIAtlas atlas
-	{
-		get { return mAtlas; }
-		set { if (mAtlas != value) { mAtlas = value; mChanged = true; } }
-	}
-
 	public string spriteName
 	{
 		get { return mSpriteName; }
@@ -21,11 +16,6 @@ public class UISprite : UIBasicSprite
 	}
 
 	public override Material material { get { return mAtlas != null ? mAtlas.spriteMaterial : null; } }
-
-	public UISpriteData GetAtlasSprite()
-	{
-		return mAtlas != null ? mAtlas.GetSprite(mSpriteName) : null;
-	}
 
 	public override string Describe()
 	{

@@ -28,12 +28,6 @@ public abstract class UITweener : MonoBehaviour
 	[System.NonSerialized] bool mStarted;
 	[System.NonSerialized] float mDelayLeft;
 
-	public float tweenFactor
-	{
-		get { return mFactor; }
-		set { mFactor = Mathf.Clamp01(value); Sample(mFactor, false); }
-	}
-
 	public void AddOnFinished(EventDelegate del)
 	{
 		onFinished.Add(del);

@@ -47,11 +47,7 @@ public class UIWidget : UIRect
 		set { Color c = mColor; c.a = value; color = c; }
 	}
 
-	public Pivot pivot
-	{
-		get { return mPivot; }
-		set { if (mPivot != value) { mPivot = value; mChanged = true; } }
-	}
+	public Pivot pivot { get { return mPivot; } }
 
 	public Vector2 pivotOffset { get { return NGUIMath.GetPivotOffset(pivot); } }
 
@@ -73,11 +69,7 @@ public class UIWidget : UIRect
 		set { if (mDepth != value) { mDepth = value; mChanged = true; } }
 	}
 
-	public virtual Material material
-	{
-		get { return null; }
-		set { throw new System.NotImplementedException(GetType() + " has no material setter"); }
-	}
+	public virtual Material material { get { return null; } }
 
 	public virtual Texture mainTexture
 	{

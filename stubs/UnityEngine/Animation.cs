@@ -9,32 +9,21 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-	public enum AnimationCullingType { AlwaysAnimate = 0, BasedOnRenderers = 1, BasedOnClipBounds = 2, BasedOnUserBounds = 3 }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum AnimationCullingType { AlwaysAnimate = 0 }
 
 	public sealed class AnimationEvent
 	{
 		public string functionName { get; set; } = "";
-		public string stringParameter { get; set; } = "";
-		public float floatParameter { get; set; }
-		public int intParameter { get; set; }
 		public Object objectReferenceParameter { get; set; }
 		public float time { get; set; }
 		public SendMessageOptions messageOptions { get; set; }
-		public AnimationState animationState { get; internal set; }
 	}
 
 	public sealed class AnimationClip : Object
 	{
 		internal readonly List<AnimationEvent> _events = new List<AnimationEvent>();
 		public float length { get; set; } = 1f;
-		public WrapMode wrapMode { get; set; }
-		public AnimationEvent[] events
-		{
-			get { return _events.ToArray(); }
-			set { _events.Clear(); foreach (AnimationEvent e in value) AddEvent(e); }
-		}
 		public void AddEvent(AnimationEvent evt)
 		{
 			int i = _events.Count;
@@ -46,9 +35,8 @@ namespace UnityEngine
 
 	public sealed class AnimationState
 	{
-		internal Animation _owner;
 		internal bool _fresh;
-		internal AnimationState(Animation owner, AnimationClip clip, string name) { _owner = owner; this.clip = clip; this.name = name; }
+		internal AnimationState(AnimationClip clip, string name) { this.clip = clip; this.name = name; }
 		public AnimationClip clip { get; private set; }
 		public string name { get; set; }
 		public bool enabled { get; set; }
@@ -58,13 +46,11 @@ namespace UnityEngine
 		public float speed { get; set; } = 1f;
 		public int layer { get; set; }
 		public float length { get { return clip == null ? 0f : clip.length; } }
-		public float normalizedTime { get { return length > 0 ? time / length : 0f; } set { time = value * length; } }
 		internal WrapMode Mode
 		{
 			get
 			{
-				WrapMode m = wrapMode != WrapMode.Default ? wrapMode : _owner.wrapMode != WrapMode.Default ? _owner.wrapMode : clip?.wrapMode ?? WrapMode.Default;
-				return m == WrapMode.Default ? WrapMode.Once : m;
+				return wrapMode == WrapMode.Default ? WrapMode.Once : wrapMode;
 			}
 		}
 	}
@@ -74,7 +60,6 @@ namespace UnityEngine
 		internal List<AnimationState> _states = new List<AnimationState>();
 		public AnimationClip clip { get; set; }
 		public bool playAutomatically { get; set; } = true;
-		public WrapMode wrapMode { get; set; }
 		public AnimationCullingType cullingType { get; set; }
 
 		public AnimationState this[string name]
@@ -88,27 +73,22 @@ namespace UnityEngine
 			if (clip == null) return;
 			AnimationState old = this[newName];
 			if (old != null) _states.Remove(old);
-			_states.Add(new AnimationState(this, clip, newName) { weight = 0f });
+			_states.Add(new AnimationState(clip, newName) { weight = 0f });
 		}
 
-		public bool isPlaying { get { foreach (AnimationState s in _states) if (s.enabled) return true; return false; } }
-		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
-
-		public bool Play() { return Play(PlayMode.StopSameLayer); }
-		public bool Play(PlayMode mode)
+		public bool Play()
 		{
 			if (clip == null) return false;
 			AnimationState s = _states.Find(x => x.clip == clip) ;
 			if (s == null) { AddClip(clip, clip.name); s = this[clip.name]; }
-			return Play(s.name, mode);
+			return Play(s.name);
 		}
-		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
-		public bool Play(string animation, PlayMode mode)
+		public bool Play(string animation)
 		{
 			AnimationState s = this[animation];
 			if (s == null) { Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!"); return false; }
 			foreach (AnimationState o in _states)
-				if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) { o.enabled = false; o.time = 0f; o._fresh = false; }
+				if (o != s && o.layer == s.layer) { o.enabled = false; o.time = 0f; o._fresh = false; }
 			Start(s);
 			return true;
 		}
@@ -118,9 +98,7 @@ namespace UnityEngine
 			s.enabled = true;
 			s.weight = 1f;
 		}
-		public void CrossFade(string animation) { Play(animation); }
 		public void CrossFade(string animation, float fadeLength) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
 		public void Stop() { foreach (AnimationState s in _states) { s.enabled = false; s.time = 0f; s._fresh = false; } }
 		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0f; s._fresh = false; } }
 
@@ -131,7 +109,7 @@ namespace UnityEngine
 			Animation a = (Animation)src;
 			_states = new List<AnimationState>();
 			foreach (AnimationState s in a._states)
-				_states.Add(new AnimationState(this, s.clip, s.name) { wrapMode = s.wrapMode, speed = s.speed, layer = s.layer });
+				_states.Add(new AnimationState(s.clip, s.name) { wrapMode = s.wrapMode, speed = s.speed, layer = s.layer });
 		}
 
 		/// <summary>Advances the playing states by dt and fires the events passed.</summary>
@@ -180,7 +158,6 @@ namespace UnityEngine
 			foreach (AnimationEvent e in s.clip._events.ToArray())
 			{
 				if (!(e.time > from || (inclusiveFrom && e.time == from)) || e.time > to) continue;
-				e.animationState = s;
 				SendEvent(e);
 				if (_destroyed || !s.enabled) return;
 			}
@@ -197,13 +174,7 @@ namespace UnityEngine
 					ParameterInfo[] ps = m.GetParameters();
 					object[] args = null;
 					if (ps.Length == 1)
-					{
-						Type t = ps[0].ParameterType;
-						object a = t == typeof(AnimationEvent) ? e : typeof(Object).IsAssignableFrom(t) ? e.objectReferenceParameter
-							: t == typeof(string) ? e.stringParameter : t == typeof(float) ? e.floatParameter
-							: t == typeof(int) ? (object)e.intParameter : t.IsEnum ? Enum.ToObject(t, e.intParameter) : null;
-						args = new[] { a };
-					}
+						args = new object[] { typeof(Object).IsAssignableFrom(ps[0].ParameterType) ? e.objectReferenceParameter : null };
 					Messages.Invoke(m, c, args);
 					received = true;
 					break;

@@ -7,8 +7,7 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8,
-		Android = 11, LinuxPlayer = 13, WebGLPlayer = 17
+		IPhonePlayer = 8, Android = 11
 	}
 
 	public static class Application
@@ -16,7 +15,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Data"); } }
 		public static string loadedLevelName { get { return Engine.LoadedLevelName; } }
-		public static bool isLoadingLevel { get { return Engine.IsLoadingLevel; } }
 
 		/// <summary>Loads the scene at the end of the current frame (see EngineHost).</summary>
 		public static void LoadLevel(string name) { Engine.RequestLevel(name); }
@@ -34,9 +32,8 @@ namespace UnityEngine
 	{
 		public static int width { get { return 720; } }
 		public static int height { get { return 1280; } }
-		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+		public static int sleepTimeout { get; set; }
 	}
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
 	public static class QualitySettings
 	{

@@ -4,18 +4,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum AudioRolloffMode { Logarithmic = 0, Linear = 1, Custom = 2 }
+	public enum AudioRolloffMode { Linear = 1 }
 
 	public sealed class AudioClip : Object
 	{
 		public float length { get; set; } = 1f;
 	}
 
-	public sealed class AudioListener : Behaviour
-	{
-		public static float volume { get; set; } = 1f;
-		public static bool pause { get; set; }
-	}
+	public sealed class AudioListener : Behaviour { }
 
 	public sealed class AudioSource : Behaviour
 	{
@@ -27,10 +23,7 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
-		public bool playOnAwake { get; set; } = true;
 		public bool ignoreListenerVolume { get; set; }
-		public bool ignoreListenerPause { get; set; }
 		public AudioRolloffMode rolloffMode { get; set; }
 		public bool isPlaying
 		{
@@ -56,11 +49,11 @@ namespace UnityEngine
 			_playing = false;
 		}
 
-		internal override void OnEngineEnable() { if (playOnAwake && clip != null && !_playing) Play(); }
+		internal override void OnEngineEnable() { if (clip != null && !_playing) Play(); }
 
 		public override string Describe()
 		{
-			return isPlaying ? "audio " + clip.name + (loop ? " (loop)" : "") + (mute ? " muted" : "") + (volume == 0f ? " volume 0" : "") : null;
+			return isPlaying ? "audio " + clip.name + (loop ? " (loop)" : "") + (volume == 0f ? " volume 0" : "") : null;
 		}
 	}
 }

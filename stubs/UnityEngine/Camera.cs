@@ -1,23 +1,15 @@
 // Stand-in for the Unity engine (UnityEngine) written for this project: Camera with real
 // perspective / orthographic conversions between world, viewport and screen (720 x 1280) points.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		float _aspect = -1f;
 		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
 		public float farClipPlane { get; set; } = 1000f;
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
 		public float depth { get; set; }
-		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
-		public float aspect { get { return _aspect > 0 ? _aspect : pixelWidth / pixelHeight; } set { _aspect = value; } }
-		public float pixelWidth { get { return Screen.width * rect.width; } }
-		public float pixelHeight { get { return Screen.height * rect.height; } }
 
 		public static Camera main
 		{
@@ -33,7 +25,7 @@ namespace UnityEngine
 		void HalfSize(float z, out float hw, out float hh)
 		{
 			hh = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z;
-			hw = hh * aspect;
+			hw = hh * ((float)Screen.width / Screen.height);
 		}
 		Vector3 ToCamera(Vector3 world) { return Quaternion.Inverse(transform.rotation) * (world - transform.position); }
 		Vector3 FromCamera(Vector3 local) { return transform.position + transform.rotation * local; }
@@ -52,15 +44,9 @@ namespace UnityEngine
 			HalfSize(position.z, out hw, out hh);
 			return FromCamera(new Vector3((position.x * 2f - 1f) * hw, (position.y * 2f - 1f) * hh, position.z));
 		}
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			Vector3 v = WorldToViewportPoint(position);
-			return new Vector3(v.x * pixelWidth + rect.x * Screen.width, v.y * pixelHeight + rect.y * Screen.height, v.z);
-		}
-		public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
 		public Vector3 ScreenToViewportPoint(Vector3 position)
 		{
-			return new Vector3((position.x - rect.x * Screen.width) / pixelWidth, (position.y - rect.y * Screen.height) / pixelHeight, position.z);
+			return new Vector3(position.x / Screen.width, position.y / Screen.height, position.z);
 		}
 		public Ray ViewportPointToRay(Vector3 position)
 		{

@@ -1,17 +1,13 @@
 // Stand-in for the Unity engine (UnityEngine) written for this project: Coroutine and the yield
-// instructions (WaitForSeconds in scaled time, WaitForEndOfFrame), AsyncOperation.
+// instructions (WaitForSeconds in scaled time, WaitForEndOfFrame).
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class YieldInstruction { }
-
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour Owner;
-		internal IEnumerator Root;
-		internal string MethodName;
 		internal readonly Stack<IEnumerator> Stack = new Stack<IEnumerator>();
 		internal object Wait;
 		internal float WaitUntil;
@@ -20,17 +16,11 @@ namespace UnityEngine
 		internal bool Done;
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float m_Seconds;
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get; internal set; } = true;
-		public float progress { get { return isDone ? 1f : 0f; } }
-	}
+	public sealed class WaitForEndOfFrame { }
 }

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine) written for this project: the player loop. It keeps
 // the scene's objects, calls the script messages (Awake, OnEnable, Start, Update, LateUpdate,
-// OnGUI, OnDisable, OnDestroy) by name through reflection, runs coroutines and Invoke calls,
-// performs deferred Destroy and scene loads at the end of the frame.
+// OnGUI, OnDisable, OnDestroy) by name through reflection, runs coroutines and the host's delayed
+// calls (EngineHost.Invoke), performs deferred Destroy and scene loads at the end of the frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,13 +16,10 @@ namespace UnityEngine
 		static readonly List<Behaviour> _live = new List<Behaviour>();      // MonoBehaviours and Animations in the scene
 		static readonly List<Coroutine> _coroutines = new List<Coroutine>();
 		static readonly List<(Object obj, float time)> _destroyQueue = new List<(Object, float)>();
-		class InvokeEntry { public MonoBehaviour owner; public string method; public float due, repeat; public Action action; }
-		static readonly List<InvokeEntry> _invokes = new List<InvokeEntry>();
+		class InvokeEntry { public float due; public Action action; }
 		static readonly List<InvokeEntry> _hostInvokes = new List<InvokeEntry>();
 		static string _pendingScene;
 		internal static string LoadedLevelName = "";
-		internal static float LevelLoadTime;
-		internal static bool InFrame;
 
 		// ---------------- registry ----------------
 		internal static void Register(GameObject go) { _objects.Add(go); }
@@ -48,8 +45,8 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			foreach (GameObject go in _objects) { go._destroyed = true; foreach (Component c in go._components) c._destroyed = true; }
-			_objects.Clear(); _live.Clear(); _coroutines.Clear(); _destroyQueue.Clear(); _invokes.Clear(); _hostInvokes.Clear();
-			_pendingScene = null; LoadedLevelName = ""; LevelLoadTime = 0; InFrame = false;
+			_objects.Clear(); _live.Clear(); _coroutines.Clear(); _destroyQueue.Clear(); _hostInvokes.Clear();
+			_pendingScene = null; LoadedLevelName = "";
 		}
 
 		// ---------------- lifecycle ----------------
@@ -104,7 +101,7 @@ namespace UnityEngine
 					else
 					{
 						Disable(c);
-						if (c is MonoBehaviour m) StopCoroutines(m, co => true);
+						if (c is MonoBehaviour m) StopCoroutines(m);
 					}
 				}
 			}
@@ -167,11 +164,11 @@ namespace UnityEngine
 		{
 			c._destroyed = true;
 			if (c is Behaviour b) _live.Remove(b);
-			if (c is MonoBehaviour m) { StopCoroutines(m, co => true); CancelInvoke(m, null); }
+			if (c is MonoBehaviour m) StopCoroutines(m);
 		}
 
 		// ---------------- coroutines ----------------
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (owner._gameObject == null || !owner._gameObject.activeInHierarchy)
@@ -179,17 +176,17 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine co = new Coroutine { Owner = owner, Root = routine, MethodName = methodName };
+			Coroutine co = new Coroutine { Owner = owner };
 			co.Stack.Push(routine);
 			_coroutines.Add(co);
 			Step(co);
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine co in _coroutines.ToArray())
-				if (co.Owner == (object)owner && which(co)) { co.Done = true; _coroutines.Remove(co); }
+				if (co.Owner == (object)owner) { co.Done = true; _coroutines.Remove(co); }
 		}
 
 		static void Step(Coroutine co)
@@ -226,7 +223,6 @@ namespace UnityEngine
 			if (co.WaitEndOfFrame) return false;
 			if (co.Wait is Coroutine other) return other.Done;
 			if (co.Wait is WWW www) return www.isDone;
-			if (co.Wait is AsyncOperation op) return op.isDone;
 			if (co.WaitUntil > 0) return Time.time >= co.WaitUntil && Time.frameCount > co.YieldFrame;
 			return Time.frameCount > co.YieldFrame;
 		}
@@ -241,32 +237,13 @@ namespace UnityEngine
 			}
 		}
 
-		// ---------------- invoke ----------------
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
-		{
-			_invokes.Add(new InvokeEntry { owner = owner, method = method, due = Time.time + time, repeat = repeat });
-		}
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
-		{
-			_invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return _invokes.Any(i => i.owner == (object)owner && i.method == method);
-		}
+		// ---------------- the host's delayed calls ----------------
 		internal static void HostInvoke(float delay, Action action)
 		{
 			_hostInvokes.Add(new InvokeEntry { due = Time.realtimeSinceStartup + delay, action = action });
 		}
 		static void RunInvokes()
 		{
-			foreach (InvokeEntry i in _invokes.ToArray())
-			{
-				if (i.owner._destroyed) { _invokes.Remove(i); continue; }
-				if (Time.time < i.due) continue;
-				if (i.repeat > 0) i.due += i.repeat; else _invokes.Remove(i);
-				Messages.Call(i.owner, i.method, null, false);
-			}
 			foreach (InvokeEntry i in _hostInvokes.ToArray())
 			{
 				if (Time.realtimeSinceStartup < i.due) continue;
@@ -277,7 +254,6 @@ namespace UnityEngine
 
 		// ---------------- scenes ----------------
 		internal static void RequestLevel(string name) { _pendingScene = name; }
-		internal static bool IsLoadingLevel { get { return _pendingScene != null; } }
 
 		internal static void ApplySceneLoad()
 		{
@@ -287,7 +263,6 @@ namespace UnityEngine
 			foreach (GameObject go in _objects.ToArray())
 				if (!go._destroyed && go.transform._parent == null && !go._dontDestroy) DestroyNow(go);
 			LoadedLevelName = name;
-			LevelLoadTime = Time.time;
 			Type sceneType = TypeFinder.Find(name, typeof(MonoBehaviour));
 			GameObject cam = new GameObject("Main Camera");
 			cam.tag = "MainCamera";
@@ -303,32 +278,27 @@ namespace UnityEngine
 		// ---------------- the frame ----------------
 		internal static void Frame()
 		{
-			InFrame = true;
-			try
+			Time.BeginFrame();
+			Input.BeginFrame();
+			foreach (MonoBehaviour m in Live<MonoBehaviour>())
 			{
-				Time.BeginFrame();
-				Input.BeginFrame();
-				foreach (MonoBehaviour m in Live<MonoBehaviour>())
-				{
-					if (m._started || !m.IsRunning) continue;
-					m._started = true;
-					object r = Messages.CallLifecycle(m, "Start");
-					if (r is IEnumerator e && !m._destroyed) StartCoroutine(m, e, "Start");
-				}
-				CallAll("Update");
-				RunInvokes();
-				RunCoroutines(false);
-				foreach (Animation a in Live<Animation>()) if (a.IsRunning) a.Step(Time.deltaTime);
-				CallAll("LateUpdate");
-				GUI.Labels.Clear();
-				CallAll("OnGUI");
-				RunCoroutines(true);
-				foreach (var d in _destroyQueue.ToArray())
-					if (Time.time >= d.time || d.obj._destroyed) { _destroyQueue.Remove(d); DestroyNow(d.obj); }
-				if (_pendingScene != null) ApplySceneLoad();
-				Input.EndFrame();
+				if (m._started || !m.IsRunning) continue;
+				m._started = true;
+				object r = Messages.CallLifecycle(m, "Start");
+				if (r is IEnumerator e && !m._destroyed) StartCoroutine(m, e);
 			}
-			finally { InFrame = false; }
+			CallAll("Update");
+			RunInvokes();
+			RunCoroutines(false);
+			foreach (Animation a in Live<Animation>()) if (a.IsRunning) a.Step(Time.deltaTime);
+			CallAll("LateUpdate");
+			GUI.Labels.Clear();
+			CallAll("OnGUI");
+			RunCoroutines(true);
+			foreach (var d in _destroyQueue.ToArray())
+				if (Time.time >= d.time || d.obj._destroyed) { _destroyQueue.Remove(d); DestroyNow(d.obj); }
+			if (_pendingScene != null) ApplySceneLoad();
+			Input.EndFrame();
 		}
 
 		static void CallAll(string message)
@@ -375,11 +345,11 @@ namespace UnityEngine
 		{
 			MethodInfo[] ms = Find(c.GetType(), name);
 			if (ms.Length == 0) return false;
-			Call(c, name, arg, false);
+			Call(c, name, arg);
 			return true;
 		}
 
-		internal static object Call(Component c, string name, object arg, bool logMissing)
+		static object Call(Component c, string name, object arg)
 		{
 			MethodInfo best = null;
 			foreach (MethodInfo m in Find(c.GetType(), name))
@@ -394,11 +364,7 @@ namespace UnityEngine
 				MethodInfo[] all = Find(c.GetType(), name);
 				if (all.Length > 0) best = all[0];
 			}
-			if (best == null)
-			{
-				if (logMissing) Debug.LogError("Method '" + name + "' not found on " + c.GetType().Name);
-				return null;
-			}
+			if (best == null) return null;
 			ParameterInfo[] p = best.GetParameters();
 			object[] args = p.Length == 0 ? null : new object[] { ConvertArg(arg, p[0]) };
 			return Invoke(best, c, args);

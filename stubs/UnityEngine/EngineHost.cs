@@ -31,7 +31,6 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Reset();
 			Resources.ClearCache();
-			AudioListener.volume = 1f; AudioListener.pause = false;
 			PlayerPrefs.Reload();
 			lock (Log) Log.Clear();
 			Exceptions.Clear();

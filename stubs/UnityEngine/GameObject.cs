@@ -13,12 +13,7 @@ namespace UnityEngine
 		internal bool _dontDestroy;
 		Transform _transform;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
-		public GameObject(string name, params Type[] components) : this(name, true)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 		internal GameObject(string name, bool inScene)
 		{
 			this.name = name;
@@ -44,7 +39,6 @@ namespace UnityEngine
 				return p == null || p.gameObject.activeInHierarchy;
 			}
 		}
-		[Obsolete] public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public void SetActive(bool value)
 		{
@@ -67,13 +61,6 @@ namespace UnityEngine
 			foreach (Component c in _components)
 				if (!c._destroyed && c.GetType().Name == type) return c;
 			return null;
-		}
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> r = new List<Component>();
-			foreach (Component c in _components)
-				if (!c._destroyed && type.IsInstanceOfType(c)) r.Add(c);
-			return r.ToArray();
 		}
 		public T[] GetComponents<T>()
 		{
@@ -124,9 +111,6 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			if (type == typeof(Transform)) return _transform;
-			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type req in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (req != null && GetComponent(req) == null) AddComponent(req);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			return Attach(c);
 		}
@@ -141,12 +125,6 @@ namespace UnityEngine
 		// ---- Unity 4 shortcuts ----
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-
-		// ---- messages ----
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)

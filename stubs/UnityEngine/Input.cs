@@ -8,9 +8,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
-		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -27,11 +24,9 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get { return _mouse; } }
 		public static int touchCount { get { return _touching || _up ? 1 : 0; } }
 		public static Touch GetTouch(int index) { return _touch; }
-		public static bool GetMouseButton(int button) { return button == 0 && (_touching || _up); }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && _down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && _up; }
 		public static bool GetKeyDown(KeyCode key) { return _keysDown.Contains(key); }
-		public static bool GetKey(KeyCode key) { return _keysDown.Contains(key); }
 
 		internal static void Feed(TouchPhase phase, Vector2 pos) { _pending.Enqueue((phase, pos)); }
 		internal static void FeedKey(KeyCode key) { _pendingKeys.Add(key); }
@@ -43,12 +38,10 @@ namespace UnityEngine
 			_pendingKeys.Clear();
 			if (_pending.Count == 0) return;
 			var (phase, pos) = _pending.Dequeue();
-			Vector2 last = _touch.position;
 			bool began = phase == TouchPhase.Began || !_touching;
 			_touch = new Touch
 			{
-				fingerId = 0, position = pos, phase = began && phase != TouchPhase.Ended && phase != TouchPhase.Canceled ? TouchPhase.Began : phase,
-				deltaPosition = began ? Vector2.zero : pos - last
+				phase = began && phase != TouchPhase.Ended && phase != TouchPhase.Canceled ? TouchPhase.Began : phase
 			};
 			_mouse = new Vector3(pos.x, pos.y, 0f);
 			_down = _touch.phase == TouchPhase.Began;
@@ -60,7 +53,7 @@ namespace UnityEngine
 		{
 			_down = false;
 			if (_up) { _up = false; _touching = false; }
-			else if (_touching) { _touch.phase = TouchPhase.Stationary; _touch.deltaPosition = Vector2.zero; }
+			else if (_touching) _touch.phase = TouchPhase.Stationary;
 		}
 
 		internal static void Reset()

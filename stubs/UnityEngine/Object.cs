@@ -2,7 +2,6 @@
 // Unity's null semantics (a destroyed object compares equal to null), Destroy, Instantiate,
 // DontDestroyOnLoad and FindObjectOfType.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -27,7 +26,6 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return !IsNull(o); }
 		public override bool Equals(object other) { return other is Object o ? this == o : (other == null && IsNull(this)); }
 		public override int GetHashCode() { return _instanceId; }
 
@@ -52,10 +50,6 @@ namespace UnityEngine
 		}
 
 		public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return Cloner.Instantiate(original, position, rotation);
-		}
 
 		public static Object FindObjectOfType(Type type)
 		{

@@ -9,18 +9,12 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
 		public float distance { get; set; }
-		public Collider collider { get; set; }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
-
-		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
 		/// <summary>Ray in world space; returns the distance along it to the entry point.</summary>
 		internal virtual bool Intersect(Ray ray, float maxDistance, out RaycastHit hit) { hit = default(RaycastHit); return false; }
@@ -34,7 +28,6 @@ namespace UnityEngine
 			Vector3 d = t.InverseTransformPoint(ray.origin + ray.direction) - o;
 			Vector3 min = center - size * 0.5f, max = center + size * 0.5f;
 			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
-			int axis = -1; float sign = 0;
 			for (int i = 0; i < 3; i++)
 			{
 				float oi = o[i], di = d[i];
@@ -44,9 +37,8 @@ namespace UnityEngine
 					continue;
 				}
 				float t1 = (min[i] - oi) / di, t2 = (max[i] - oi) / di;
-				float s = -1f;
-				if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; s = 1f; }
-				if (t1 > tmin) { tmin = t1; axis = i; sign = s; }
+				if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; }
+				if (t1 > tmin) tmin = t1;
 				if (t2 < tmax) tmax = t2;
 				if (tmin > tmax) return false;
 			}
@@ -56,9 +48,7 @@ namespace UnityEngine
 			Vector3 worldHit = t.TransformPoint(localHit);
 			float dist = Vector3.Distance(ray.origin, worldHit);
 			if (dist > maxDistance) return false;
-			Vector3 n = Vector3.zero;
-			if (axis >= 0) n[axis] = sign;
-			hit = new RaycastHit { point = worldHit, distance = dist, collider = this, normal = t.TransformDirection(n).normalized };
+			hit = new RaycastHit { point = worldHit, distance = dist };
 			return true;
 		}
 
@@ -82,7 +72,7 @@ namespace UnityEngine
 	{
 		public Vector3 center { get; set; } = Vector3.zero;
 		public Vector3 size { get; set; } = Vector3.one;
-		public override Bounds bounds { get { return WorldBounds(transform, center, size); } }
+		public Bounds bounds { get { return WorldBounds(transform, center, size); } }
 		internal override bool Intersect(Ray ray, float maxDistance, out RaycastHit hit)
 		{
 			return IntersectLocalBox(ray, center, size, maxDistance, out hit);
@@ -96,10 +86,6 @@ namespace UnityEngine
 		float WorldRadius
 		{
 			get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); }
-		}
-		public override Bounds bounds
-		{
-			get { float r = WorldRadius; return new Bounds(transform.TransformPoint(center), new Vector3(r, r, r) * 2f); }
 		}
 		internal override bool Intersect(Ray ray, float maxDistance, out RaycastHit hit)
 		{
@@ -115,7 +101,7 @@ namespace UnityEngine
 			float t = -b - sq;
 			if (cc <= 0 || t < 0 || t > maxDistance) return false;
 			Vector3 p = ray.origin + d * t;
-			hit = new RaycastHit { point = p, distance = t, collider = this, normal = (p - c).normalized };
+			hit = new RaycastHit { point = p, distance = t };
 			return true;
 		}
 	}
@@ -123,10 +109,6 @@ namespace UnityEngine
 	public class MeshCollider : Collider
 	{
 		public Mesh sharedMesh { get; set; }
-		public override Bounds bounds
-		{
-			get { Bounds lb = sharedMesh != null ? sharedMesh.bounds : new Bounds(); return WorldBounds(transform, lb.center, lb.size); }
-		}
 		internal override bool Intersect(Ray ray, float maxDistance, out RaycastHit hit)
 		{
 			hit = default(RaycastHit);
@@ -138,11 +120,7 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = ~4;
-		public const int AllLayers = -1;
-		public const int IgnoreRaycastLayer = 4;
-
-		public static RaycastHit[] RaycastAll(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+		static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
 		{
 			List<RaycastHit> hits = new List<RaycastHit>();
 			foreach (Collider c in Engine.SceneObjectsOfType(typeof(Collider)))
@@ -160,20 +138,6 @@ namespace UnityEngine
 			hitInfo = hits.Length > 0 ? hits[0] : default(RaycastHit);
 			return hits.Length > 0;
 		}
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit h; return Raycast(ray, out h, distance, layerMask);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit h; return Raycast(new Ray(origin, direction), out h, distance, layerMask);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-		{
-			return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask);
-		}
 	}
 
 	public struct LayerMask
@@ -186,10 +150,8 @@ namespace UnityEngine
 			_names[8] = "LandScape"; _names[9] = "GUI"; _names[10] = "Character";
 		}
 		int m_Mask;
-		public int value { get { return m_Mask; } set { m_Mask = value; } }
 		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
 		public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
 		public static int NameToLayer(string layerName) { return Array.IndexOf(_names, layerName); }
-		public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? _names[layer] ?? "" : ""; }
 	}
 }

@@ -47,7 +47,5 @@ namespace UnityEngine
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return S.strings.TryGetValue(key, out string v) ? v : defaultValue; }
 		public static bool HasKey(string key) { return S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key); }
-		public static void DeleteKey(string key) { Remove(key); Save(); }
-		public static void DeleteAll() { _s = new Store(); Save(); }
 	}
 }

@@ -12,10 +12,8 @@ namespace UnityEngine
 	{
 		internal Material[] _shared = new Material[0];
 		bool _instanced;
-		public bool enabled { get; set; } = true;
 		public bool castShadows { get; set; } = true;
 		public bool receiveShadows { get; set; } = true;
-		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
 		public Material sharedMaterial
 		{
@@ -70,7 +68,6 @@ namespace UnityEngine
 			foreach (Vector3 v in _vertices) { min = Vector3.Min(min, v); max = Vector3.Max(max, v); }
 			Bounds b = new Bounds(); b.SetMinMax(min, max); bounds = b;
 		}
-		public void Clear() { _vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; bounds = new Bounds(); }
 	}
 
 	public sealed class Shader : Object
@@ -99,7 +96,6 @@ namespace UnityEngine
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
 		public void SetFloat(string propertyName, float value) { _floats[propertyName] = value; }
-		public float GetFloat(string propertyName) { return _floats.TryGetValue(propertyName, out float v) ? v : 0f; }
 		public void SetColor(string propertyName, Color color) { _colors[propertyName] = color; }
 		public Color GetColor(string propertyName) { return _colors.TryGetValue(propertyName, out Color c) ? c : new Color(1f, 1f, 1f, 1f); }
 		public void SetTexture(string propertyName, Texture texture) { _textures[propertyName] = texture; }
@@ -122,11 +118,8 @@ namespace UnityEngine
 	public sealed class Texture2D : Texture
 	{
 		Color[] _pixels;
-		public Texture2D() : this(4, 4) { }
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 
 		Color[] Pixels { get { return _pixels ?? (_pixels = new Color[Math.Max(0, width * height)]); } }
-		public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) Pixels[y * width + x] = color; }
 		public Color GetPixel(int x, int y) { return x >= 0 && y >= 0 && x < width && y < height ? Pixels[y * width + x] : new Color(0f, 0f, 0f, 0f); }
 		/// <summary>A real PNG of the texture's pixels (RGBA 8 bit).</summary>
 		public byte[] EncodeToPNG()
@@ -191,6 +184,5 @@ namespace UnityEngine
 
 	public sealed class Font : Object
 	{
-		public Material material { get; set; }
 	}
 }

@@ -16,11 +16,9 @@ namespace UnityEngine
 {
 	public class TextAsset : Object
 	{
-		internal byte[] _bytes = new byte[0];
 		internal string _text = "";
 		public TextAsset() { }
 		public string text { get { return _text; } }
-		public byte[] bytes { get { return _bytes; } }
 		public override string ToString() { return _text; }
 	}
 
@@ -53,14 +51,14 @@ namespace UnityEngine
 			if (typeof(Component).IsAssignableFrom(type) && o is GameObject go) return go.GetComponent(type);
 			return null;
 		}
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+		public static void UnloadUnusedAssets() { }
 
 		static TextAsset ReadText(string file, string name)
 		{
 			byte[] b = File.ReadAllBytes(file);
 			string s = Encoding.UTF8.GetString(b);
 			if (s.Length > 0 && s[0] == '\uFEFF') s = s.Substring(1);
-			return new TextAsset { _bytes = b, _text = s, name = name };
+			return new TextAsset { _text = s, name = name };
 		}
 
 		static string ResolveDir(IEnumerable<string> parts)
@@ -174,7 +172,6 @@ namespace UnityEngine
 						case "layer": go.layer = p.Value.ValueKind == JsonValueKind.String ? LayerMask.NameToLayer(p.Value.GetString()) : p.Value.GetInt32(); break;
 						case "tag": go.tag = p.Value.GetString(); break;
 						case "position": go.transform._lp = (Vector3)Convert(p.Value, typeof(Vector3), ctx); break;
-						case "rotation": go.transform._lr = (Quaternion)Convert(p.Value, typeof(Quaternion), ctx); break;
 						case "scale": go.transform._ls = (Vector3)Convert(p.Value, typeof(Vector3), ctx); break;
 						case "components":
 							foreach (JsonElement ce in p.Value.EnumerateArray())
@@ -272,16 +269,8 @@ namespace UnityEngine
 				string raw = v.ValueKind == JsonValueKind.String ? v.GetString() : v.GetRawText();
 				return System.Convert.ChangeType(double.Parse(raw, CultureInfo.InvariantCulture), t, CultureInfo.InvariantCulture);
 			}
-			if (t == typeof(Vector2)) return new Vector2(F(v, 0, 0), F(v, 1, 0));
 			if (t == typeof(Vector3)) return new Vector3(F(v, 0, 0), F(v, 1, 0), F(v, 2, 0));
-			if (t == typeof(Vector4)) return new Vector4(F(v, 0, 0), F(v, 1, 0), F(v, 2, 0), F(v, 3, 0));
-			if (t == typeof(Quaternion))
-				return v.GetArrayLength() == 4 ? new Quaternion(F(v, 0, 0), F(v, 1, 0), F(v, 2, 0), F(v, 3, 1))
-					: Quaternion.Euler(F(v, 0, 0), F(v, 1, 0), F(v, 2, 0));
 			if (t == typeof(Color)) return new Color(F(v, 0, 0), F(v, 1, 0), F(v, 2, 0), F(v, 3, 1));
-			if (t == typeof(Color32)) return new Color32((byte)F(v, 0, 0), (byte)F(v, 1, 0), (byte)F(v, 2, 0), (byte)F(v, 3, 255));
-			if (t == typeof(Rect)) return new Rect(F(v, 0, 0), F(v, 1, 0), F(v, 2, 0), F(v, 3, 0));
-			if (t == typeof(Bounds)) return new Bounds(new Vector3(F(v, 0, 0), F(v, 1, 0), F(v, 2, 0)), new Vector3(F(v, 3, 0), F(v, 4, 0), F(v, 5, 0)));
 			if (t.IsArray)
 			{
 				Type et = t.GetElementType();

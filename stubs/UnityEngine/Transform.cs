@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
 
 	public class Transform : Component, IEnumerable
 	{
@@ -19,7 +18,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return _lp; } set { _lp = value; } }
 		public Quaternion localRotation { get { return _lr; } set { _lr = value; } }
 		public Vector3 localScale { get { return _ls; } set { _ls = value; } }
-		public Vector3 localEulerAngles { get { return _lr.eulerAngles; } set { _lr = Quaternion.Euler(value); } }
 
 		public Vector3 position
 		{
@@ -34,18 +32,7 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return _parent == null ? _ls : Vector3.Scale(_parent.lossyScale, _ls); } }
 
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
-		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
-
-		public Matrix4x4 localToWorldMatrix
-		{
-			get
-			{
-				Matrix4x4 m = Matrix4x4.TRS(_lp, _lr, _ls);
-				return _parent == null ? m : _parent.localToWorldMatrix * m;
-			}
-		}
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -57,8 +44,6 @@ namespace UnityEngine
 			Vector3 q = _parent == null ? p : _parent.InverseTransformPoint(p);
 			return Div(Quaternion.Inverse(_lr) * (q - _lp), _ls);
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 		static Vector3 Div(Vector3 a, Vector3 s)
 		{
 			return new Vector3(s.x == 0 ? 0 : a.x / s.x, s.y == 0 ? 0 : a.y / s.y, s.z == 0 ? 0 : a.z / s.z);
@@ -66,12 +51,9 @@ namespace UnityEngine
 
 		// ---- hierarchy ----
 		public Transform parent { get { return _parent; } set { SetParent(value, true); } }
-		public Transform root { get { Transform t = this; while (t._parent != null) t = t._parent; return t; } }
 		public int childCount { get { return _children.Count; } }
 		public Transform GetChild(int index) { return _children[index]; }
 		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t._parent) if (t == p) return true; return false; }
-
-		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (ReferenceEquals(p, _parent)) return;
@@ -93,10 +75,6 @@ namespace UnityEngine
 			bool nowActive = go.activeInHierarchy;
 			if (wasActive != nowActive) Engine.OnHierarchyActiveChanged(go, nowActive);
 		}
-		public void DetachChildren()
-		{
-			foreach (Transform c in Children()) c.SetParent(null, true);
-		}
 
 		/// <summary>Child by name, or path "A/B" (inactive children included).</summary>
 		public Transform Find(string path)
@@ -115,45 +93,10 @@ namespace UnityEngine
 		}
 		public Transform FindChild(string path) { return Find(path); }
 		public IEnumerator GetEnumerator() { return Children().GetEnumerator(); }
-
-		// ---- movement ----
-		public void Translate(Vector3 t) { Translate(t, Space.Self); }
-		public void Translate(Vector3 t, Space relativeTo)
-		{
-			position += relativeTo == Space.Self ? TransformDirection(t) : t;
-		}
-		public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
-		public void Rotate(Vector3 euler, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(euler);
-			if (relativeTo == Space.Self) _lr = _lr * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-		public void Rotate(Vector3 axis, float angle, Space relativeTo)
-		{
-			if (relativeTo == Space.Self) _lr = _lr * Quaternion.AngleAxis(angle, axis);
-			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
-		/// <summary>Rotates around the axis (world) through point by angle degrees.</summary>
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
 		/// <summary>Unity 4 form: rotates around the world axis through the object's own position, angle in degrees.</summary>
 		public void RotateAround(Vector3 axis, float angle)
 		{
 			rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
-		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-		{
-			Vector3 d = worldPosition - position;
-			if (d.sqrMagnitude > 0) rotation = Quaternion.LookRotation(d, worldUp);
 		}
 	}
 }

@@ -6,68 +6,15 @@ namespace UnityEngine
 		Vector3 m_Center;
 		Vector3 m_Extents;
 
-		public Bounds(Vector3 center, Vector3 size) { m_Center = center; m_Extents = size * 0.5f; }
-
-		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-		public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
-		public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
-		public Vector3 min { get { return m_Center - m_Extents; } set { SetMinMax(value, max); } }
-		public Vector3 max { get { return m_Center + m_Extents; } set { SetMinMax(min, value); } }
+		public Vector3 center { get { return m_Center; } }
+		public Vector3 size { get { return m_Extents * 2f; } }
+		public Vector3 min { get { return m_Center - m_Extents; } }
+		public Vector3 max { get { return m_Center + m_Extents; } }
 
 		public void SetMinMax(Vector3 min, Vector3 max)
 		{
 			m_Extents = (max - min) * 0.5f;
 			m_Center = min + m_Extents;
 		}
-
-		public void Encapsulate(Vector3 point) { SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point)); }
-		public void Encapsulate(Bounds bounds) { Encapsulate(bounds.min); Encapsulate(bounds.max); }
-		public void Expand(float amount) { m_Extents += new Vector3(amount, amount, amount) * 0.5f; }
-		public void Expand(Vector3 amount) { m_Extents += amount * 0.5f; }
-
-		public bool Contains(Vector3 p)
-		{
-			Vector3 lo = min, hi = max;
-			return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
-		}
-		public bool Intersects(Bounds b)
-		{
-			Vector3 lo = min, hi = max, blo = b.min, bhi = b.max;
-			return lo.x <= bhi.x && hi.x >= blo.x && lo.y <= bhi.y && hi.y >= blo.y && lo.z <= bhi.z && hi.z >= blo.z;
-		}
-		public Vector3 ClosestPoint(Vector3 point) { return Vector3.Max(min, Vector3.Min(max, point)); }
-		public float SqrDistance(Vector3 point) { return (ClosestPoint(point) - point).sqrMagnitude; }
-
-		public bool IntersectRay(Ray ray) { float d; return IntersectRay(ray, out d); }
-		// Slab test; distance is where the ray enters the box (0 when it starts inside).
-		public bool IntersectRay(Ray ray, out float distance)
-		{
-			Vector3 lo = min, hi = max, o = ray.origin, d = ray.direction;
-			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
-			for (int i = 0; i < 3; i++)
-			{
-				if (Mathf.Abs(d[i]) < 1E-08f)
-				{
-					if (o[i] < lo[i] || o[i] > hi[i]) { distance = 0f; return false; }
-				}
-				else
-				{
-					float t1 = (lo[i] - o[i]) / d[i], t2 = (hi[i] - o[i]) / d[i];
-					if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
-					if (t1 > tmin) tmin = t1;
-					if (t2 < tmax) tmax = t2;
-					if (tmin > tmax) { distance = 0f; return false; }
-				}
-			}
-			if (tmax < 0f) { distance = 0f; return false; }
-			distance = tmin > 0f ? tmin : 0f;
-			return true;
-		}
-
-		public static bool operator ==(Bounds a, Bounds b) { return a.center == b.center && a.extents == b.extents; }
-		public static bool operator !=(Bounds a, Bounds b) { return !(a == b); }
-		public override bool Equals(object other) { return other is Bounds && center.Equals(((Bounds)other).center) && extents.Equals(((Bounds)other).extents); }
-		public override int GetHashCode() { return center.GetHashCode() ^ (extents.GetHashCode() << 2); }
-		public override string ToString() { return "Center: " + m_Center + ", Extents: " + m_Extents; }
 	}
 }

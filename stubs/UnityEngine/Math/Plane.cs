@@ -12,22 +12,6 @@ namespace UnityEngine
 			m_Normal = inNormal.normalized;
 			m_Distance = -Vector3.Dot(m_Normal, inPoint);
 		}
-		public Plane(Vector3 inNormal, float d) { m_Normal = inNormal.normalized; m_Distance = d; }
-		public Plane(Vector3 a, Vector3 b, Vector3 c)
-		{
-			m_Normal = Vector3.Cross(b - a, c - a).normalized;
-			m_Distance = -Vector3.Dot(m_Normal, a);
-		}
-
-		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
-		public float distance { get { return m_Distance; } set { m_Distance = value; } }
-
-		public void SetNormalAndPosition(Vector3 inNormal, Vector3 inPoint) { this = new Plane(inNormal, inPoint); }
-		public void Set3Points(Vector3 a, Vector3 b, Vector3 c) { this = new Plane(a, b, c); }
-
-		public float GetDistanceToPoint(Vector3 inPt) { return Vector3.Dot(m_Normal, inPt) + m_Distance; }
-		public bool GetSide(Vector3 inPt) { return GetDistanceToPoint(inPt) > 0f; }
-		public bool SameSide(Vector3 inPt0, Vector3 inPt1) { return GetSide(inPt0) == GetSide(inPt1); }
 
 		// enter = distance along the ray to the plane; false when parallel or behind the origin.
 		public bool Raycast(Ray ray, out float enter)
@@ -42,7 +26,5 @@ namespace UnityEngine
 			enter = ndot / vdot;
 			return enter > 0f;
 		}
-
-		public override string ToString() { return "(normal:" + m_Normal + ", distance:" + m_Distance.ToString("F1", System.Globalization.CultureInfo.InvariantCulture) + ")"; }
 	}
 }

@@ -1,8 +1,5 @@
 // Stand-in for the Unity engine's math: UnityEngine.Quaternion, written for this project from its callers.
 // Unity conventions: Euler(x, y, z) rotates about z, then x, then y (= Y * X * Z); angles in degrees.
-using System;
-using System.Globalization;
-
 namespace UnityEngine
 {
 	public struct Quaternion
@@ -14,15 +11,7 @@ namespace UnityEngine
 
 		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
-		public float this[int index]
-		{
-			get { switch (index) { case 0: return x; case 1: return y; case 2: return z; case 3: return w; default: throw new IndexOutOfRangeException("Invalid Quaternion index!"); } }
-			set { switch (index) { case 0: x = value; break; case 1: y = value; break; case 2: z = value; break; case 3: w = value; break; default: throw new IndexOutOfRangeException("Invalid Quaternion index!"); } }
-		}
-
 		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
-
-		public void Set(float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{
@@ -41,9 +30,6 @@ namespace UnityEngine
 			return v + q.w * t + Vector3.Cross(u, t);
 		}
 
-		public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
-		public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-
 		public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
 		public static Quaternion AngleAxis(float angle, Vector3 axis)
@@ -53,15 +39,6 @@ namespace UnityEngine
 			float half = angle * Mathf.Deg2Rad * 0.5f;
 			float s = Mathf.Sin(half);
 			return new Quaternion(n.x * s, n.y * s, n.z * s, Mathf.Cos(half));
-		}
-
-		public void ToAngleAxis(out float angle, out Vector3 axis)
-		{
-			Quaternion q = Normalize(this);
-			if (q.w < 0f) q = new Quaternion(-q.x, -q.y, -q.z, -q.w);
-			angle = 2f * Mathf.Acos(Mathf.Clamp(q.w, -1f, 1f)) * Mathf.Rad2Deg;
-			float s = Mathf.Sqrt(Mathf.Max(0f, 1f - q.w * q.w));
-			axis = s < 1E-06f ? Vector3.right : new Vector3(q.x / s, q.y / s, q.z / s);
 		}
 
 		public static Quaternion Euler(float x, float y, float z)
@@ -97,7 +74,6 @@ namespace UnityEngine
 				}
 				return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
 			}
-			set { this = Euler(value); }
 		}
 
 		static float Wrap(float deg)
@@ -170,10 +146,6 @@ namespace UnityEngine
 			return Normalize(new Quaternion(c.x, c.y, c.z, 1f + d));
 		}
 
-		public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection) { this = FromToRotation(fromDirection, toDirection); }
-		public void SetLookRotation(Vector3 view) { this = LookRotation(view); }
-		public void SetLookRotation(Vector3 view, Vector3 up) { this = LookRotation(view, up); }
-
 		public static Quaternion Inverse(Quaternion q)
 		{
 			float n = Dot(q, q);
@@ -186,55 +158,6 @@ namespace UnityEngine
 			float m = Mathf.Sqrt(Dot(q, q));
 			if (m < Mathf.Epsilon) return identity;
 			return new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
-		}
-		public Quaternion normalized { get { return Normalize(this); } }
-
-		public static float Angle(Quaternion a, Quaternion b)
-		{
-			float d = Mathf.Min(Mathf.Abs(Dot(a, b)), 1f);
-			return d > 0.999999f ? 0f : Mathf.Acos(d) * 2f * Mathf.Rad2Deg;
-		}
-
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
-		public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
-		{
-			float cos = Dot(a, b);
-			if (cos < 0f) { cos = -cos; b = new Quaternion(-b.x, -b.y, -b.z, -b.w); }
-			float k0, k1;
-			if (cos > 0.9995f) { k0 = 1f - t; k1 = t; }
-			else
-			{
-				float theta = Mathf.Acos(cos);
-				float sin = Mathf.Sin(theta);
-				k0 = Mathf.Sin((1f - t) * theta) / sin;
-				k1 = Mathf.Sin(t * theta) / sin;
-			}
-			return Normalize(new Quaternion(a.x * k0 + b.x * k1, a.y * k0 + b.y * k1, a.z * k0 + b.z * k1, a.w * k0 + b.w * k1));
-		}
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
-		public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
-		{
-			if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-			return Normalize(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
-		}
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-		{
-			float angle = Angle(from, to);
-			if (angle == 0f) return to;
-			return SlerpUnclamped(from, to, Mathf.Min(1f, maxDegreesDelta / angle));
-		}
-
-		public override bool Equals(object other)
-		{
-			if (!(other is Quaternion)) return false;
-			Quaternion q = (Quaternion)other;
-			return x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w);
-		}
-		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
-		public override string ToString()
-		{
-			CultureInfo c = CultureInfo.InvariantCulture;
-			return "(" + x.ToString("F1", c) + ", " + y.ToString("F1", c) + ", " + z.ToString("F1", c) + ", " + w.ToString("F1", c) + ")";
 		}
 	}
 }

@@ -1,17 +1,14 @@
 // Stand-in for the Unity engine's math: UnityEngine.Random, written for this project from its callers.
-// Seedable (Random.seed / Random.InitState): the same seed gives the same sequence (xorshift128).
+// An xorshift128 sequence seeded from the clock.
 namespace UnityEngine
 {
 	public static class Random
 	{
 		static uint s0, s1, s2, s3;
-		static int s_Seed;
 
-		static Random() { InitState(System.Environment.TickCount); }
-
-		public static void InitState(int seed)
+		static Random()
 		{
-			s_Seed = seed;
+			int seed = System.Environment.TickCount;
 			// Seed expansion as a 32-bit linear congruential sequence.
 			s0 = (uint)seed;
 			s1 = s0 * 1812433253u + 1u;
@@ -19,8 +16,6 @@ namespace UnityEngine
 			s3 = s2 * 1812433253u + 1u;
 			if ((s0 | s1 | s2 | s3) == 0) s3 = 1;
 		}
-
-		public static int seed { get { return s_Seed; } set { InitState(value); } }
 
 		static uint NextUInt()
 		{
@@ -43,24 +38,5 @@ namespace UnityEngine
 			if (min < max) return min + (int)(NextUInt() % (uint)(max - min));
 			return min - (int)(NextUInt() % (uint)(min - max));
 		}
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				float a = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(value);
-				return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r);
-			}
-		}
-		public static Vector3 onUnitSphere
-		{
-			get
-			{
-				float z = Range(-1f, 1f), a = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(1f - z * z);
-				return new Vector3(Mathf.Cos(a) * r, Mathf.Sin(a) * r, z);
-			}
-		}
-		public static Vector3 insideUnitSphere { get { return onUnitSphere * Mathf.Pow(value, 1f / 3f); } }
-		public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's math: UnityEngine.Vector3, written for this project from its callers.
 // Unity conventions: left-handed axes (x right, y up, z forward); == compares approximately.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -19,19 +18,13 @@ namespace UnityEngine
 		public float this[int index]
 		{
 			get { switch (index) { case 0: return x; case 1: return y; case 2: return z; default: throw new IndexOutOfRangeException("Invalid Vector3 index!"); } }
-			set { switch (index) { case 0: x = value; break; case 1: y = value; break; case 2: z = value; break; default: throw new IndexOutOfRangeException("Invalid Vector3 index!"); } }
 		}
 
 		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
 		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
-		public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
 		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
-		public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
 		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
-		public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
-
-		public void Set(float newX, float newY, float newZ) { x = newX; y = newY; z = newZ; }
 
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public float magnitude { get { return Mathf.Sqrt(x * x + y * y + z * z); } }
@@ -42,7 +35,6 @@ namespace UnityEngine
 			float m = value.magnitude;
 			return m > kEpsilon ? value / m : zero;
 		}
-		public static float Magnitude(Vector3 a) { return a.magnitude; }
 		public static float SqrMagnitude(Vector3 a) { return a.sqrMagnitude; }
 
 		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
@@ -56,43 +48,7 @@ namespace UnityEngine
 		{
 			return Mathf.Acos(Mathf.Clamp(Dot(from.normalized, to.normalized), -1f, 1f)) * Mathf.Rad2Deg;
 		}
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
-		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
-		{
-			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-		}
-		public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			float ma = a.magnitude, mb = b.magnitude;
-			if (ma < kEpsilon || mb < kEpsilon) return Lerp(a, b, t);
-			Vector3 na = a / ma, nb = b / mb;
-			float angle = Angle(na, nb);
-			Vector3 axis = Cross(na, nb);
-			if (axis.sqrMagnitude < 1E-12f) return Lerp(a, b, t);
-			Vector3 dir = Quaternion.AngleAxis(angle * t, axis) * na;
-			return dir * (ma + (mb - ma) * t);
-		}
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-		{
-			Vector3 d = target - current;
-			float m = d.magnitude;
-			if (m <= maxDistanceDelta || m == 0f) return target;
-			return current + d / m * maxDistanceDelta;
-		}
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-		public void Scale(Vector3 scale) { x *= scale.x; y *= scale.y; z *= scale.z; }
-		public static Vector3 Project(Vector3 vector, Vector3 onNormal)
-		{
-			float d = Dot(onNormal, onNormal);
-			return d < Mathf.Epsilon ? zero : onNormal * Dot(vector, onNormal) / d;
-		}
-		public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal) { return vector - Project(vector, planeNormal); }
-		public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal) { return -2f * Dot(inNormal, inDirection) * inNormal + inDirection; }
-		public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
-		{
-			return vector.sqrMagnitude > maxLength * maxLength ? vector.normalized * maxLength : vector;
-		}
 		public static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Min(a.z, b.z)); }
 		public static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y), Mathf.Max(a.z, b.z)); }
 
@@ -111,13 +67,6 @@ namespace UnityEngine
 			if (!(other is Vector3)) return false;
 			Vector3 v = (Vector3)other;
 			return x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z);
-		}
-		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
-		public override string ToString() { return ToString("F1"); }
-		public string ToString(string format)
-		{
-			return "(" + x.ToString(format, CultureInfo.InvariantCulture) + ", " + y.ToString(format, CultureInfo.InvariantCulture)
-				+ ", " + z.ToString(format, CultureInfo.InvariantCulture) + ")";
 		}
 	}
 }
