@@ -135,12 +135,30 @@ public abstract class Transformer
 	}
 
 	/// <summary>
-	/// Interpolation factor between event Index and the next one.
+	/// Where the current time sits: from event From (-1: the initial value at time 0) toward event
+	/// To, Rate of the way there. With no events, or from the last one on, From and To are one.
 	/// </summary>
-	protected float		GetRate(int Index)
+	protected float		GetSegment(out int From, out int To)
 	{
-		float startTime	= _EventList[Index]._Time;
-		float endTime	= _EventList[Index + 1]._Time;
+		int index = FindCurEventIndex();
+		if (index < 0 && _EventList.Count > 0)
+		{
+			// A mover with one event slides from its initial value to it.
+			From	= -1;
+			To		= 0;
+			return _CurTime / _EventList[0]._Time;
+		}
+		if (index < 0 || index == _EventList.Count - 1)
+		{
+			From	= index;
+			To		= index;
+			return 0.0f;
+		}
+
+		float startTime	= _EventList[index]._Time;
+		float endTime	= _EventList[index + 1]._Time;
+		From	= index;
+		To		= index + 1;
 		return (_CurTime - startTime) / (endTime - startTime);
 	}
 }

@@ -18,24 +18,15 @@ public class Transformer_Scalar : Transformer
 
 	public float		GetCurScalar()
 	{
-		int index = FindCurEventIndex();
-		if (index < 0)
-		{
-			// From the initial value at time 0 to the first event (a mover with one event slides).
-			if (_EventList.Count == 0)
-			{
-				return _InitValue;
-			}
-			return _InitValue + (((TransformerEvent_Scalar)_EventList[0])._Value - _InitValue) * (_CurTime / _EventList[0]._Time);
-		}
+		int from, to;
+		float rate = GetSegment(out from, out to);
+		float start = GetValue(from);
+		return start + (GetValue(to) - start) * rate;
+	}
 
-		float startValue = ((TransformerEvent_Scalar)_EventList[index])._Value;
-		if (index == _EventList.Count - 1)
-		{
-			return startValue;
-		}
-
-		float endValue = ((TransformerEvent_Scalar)_EventList[index + 1])._Value;
-		return startValue + (endValue - startValue) * GetRate(index);
+	// An event's value; -1 is the initial value.
+	private float		GetValue(int Index)
+	{
+		return Index < 0 ? _InitValue : ((TransformerEvent_Scalar)_EventList[Index])._Value;
 	}
 }

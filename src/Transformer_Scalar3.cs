@@ -27,24 +27,15 @@ public class Transformer_Scalar3 : Transformer
 
 	public Vector3		GetCurScalar3()
 	{
-		int index = FindCurEventIndex();
-		if (index < 0)
-		{
-			// From the initial value at time 0 to the first event (a mover with one event slides).
-			if (_EventList.Count == 0)
-			{
-				return _InitValue;
-			}
-			return _InitValue + (((TransformerEvent_Scalar3)_EventList[0])._Value - _InitValue) * (_CurTime / _EventList[0]._Time);
-		}
+		int from, to;
+		float rate = GetSegment(out from, out to);
+		Vector3 start = GetValue(from);
+		return start + (GetValue(to) - start) * rate;
+	}
 
-		Vector3 startValue = ((TransformerEvent_Scalar3)_EventList[index])._Value;
-		if (index == _EventList.Count - 1)
-		{
-			return startValue;
-		}
-
-		Vector3 endValue = ((TransformerEvent_Scalar3)_EventList[index + 1])._Value;
-		return startValue + (endValue - startValue) * GetRate(index);
+	// An event's value; -1 is the initial value.
+	private Vector3		GetValue(int Index)
+	{
+		return Index < 0 ? _InitValue : ((TransformerEvent_Scalar3)_EventList[Index])._Value;
 	}
 }
