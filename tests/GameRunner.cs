@@ -3,6 +3,9 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
+[CollectionDefinition("Engine", DisableParallelization = true)]
+public class EngineCollection { }
+
 // Starts the game as play/ does (scene 0, "Logo"), on the engine stand-in, with its PlayerPrefs in
 // a temporary folder and no web server unless a test starts one; runs to the title menu.
 public abstract class GameRunner : IDisposable
