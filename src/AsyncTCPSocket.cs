@@ -130,7 +130,7 @@ public sealed class AsyncTCPSocket : CSocket
 				this.Disconnect();
 				return;
 			}
-			if (this.m_ReceivedSize > 2)
+			if (this.m_ReceivedSize >= 2)
 			{
 				while (this.m_ReceivedSize - this.m_FinalOffset >= 2)
 				{

@@ -2,8 +2,8 @@ using System;
 
 /// <summary>
 /// One framed packet: bytes 0-1 the Int16 size (header included), bytes 2-3 the Int16 protocol
-/// id, the body from byte 4. The cursor starts at the body. One spare byte past Size is kept
-/// because XProtocol reads and writes the checksum byte there.
+/// id, the body from byte 4. The cursor starts at the body; a scrambled packet's last byte is
+/// its checksum (XProtocol). One spare byte past Size is kept.
 /// </summary>
 public class MDPacket
 {

@@ -119,17 +119,21 @@ public partial class NetworkSession : MonoBehaviour
         if (Data == null)
             return;
 
-        // A result of 1 is a failure, so the request stays locked.
+        // A result of 1 is a failure: the request is unlocked so it can be sent again.
         if (Data.result == 1)
+        {
+            AppInstance.Instance._ClientNetWork.PacketUnLock(23076);
             return;
+        }
 
         AppInstance.Instance._MyInfo.UserInfo.selectcharid = Data.id;
 
         ClientCharInfo charinfo = AppInstance.Instance._MyInfo.UserInfo.charlist.Find(CharInfo => CharInfo.charindex == Data.id);
-        // If the character is not in charlist, this return skips the unlock, so request 23076
-        // stays locked.
         if (charinfo == null)
+        {
+            AppInstance.Instance._ClientNetWork.PacketUnLock(23076);
             return;
+        }
 
         AppInstance.Instance._MyInfo.UserInfo.selectslotid = charinfo.iSlot;
         AppInstance.Instance._ClientNetWork.PacketUnLock(23076);

@@ -191,7 +191,7 @@ public class GameNetworkClient : MonoBehaviour,NetworkClient
 			
 	void								OnDestroy()		
 	{
-		m_Socket.ServerDisconnectEvent += Disconnect;	
+		m_Socket.ServerDisconnectEvent -= Disconnect;	
 		m_NetworkState = NetworkState.Disconnect;		
 		m_Socket.ReConnectEvent -= OnReConnect;
 		if(m_Socket.IsConnected()) 

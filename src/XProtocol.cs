@@ -74,7 +74,7 @@ public class XProtocol
 			}
 
 			buffer[currSize] = (byte)(buffer[currSize] ^ SCRAMBLE.Data[currProtocol & 0xFF]);
-			if (packetCheckSum != buffer[currSize])
+			if ((byte)packetCheckSum != buffer[currSize])
 			{
 				m_Ok = false;
 			}
@@ -96,11 +96,12 @@ public class XProtocol
 			int num2 = (int)m_Protocol;
 			while (num < size)
 			{
-				buffer[num] = (byte)(buffer[num] ^ SCRAMBLE.Data[num2++ & 0xFF]);
 				sum += buffer[num];
+				buffer[num] = (byte)(buffer[num] ^ SCRAMBLE.Data[num2++ & 0xFF]);
 				num++;
 			}
-			buffer[num] = (byte)(sum ^ SCRAMBLE.Data[num2 & 0xFF]);
+			m_Packet.WritePos(new byte[] { (byte)(sum ^ SCRAMBLE.Data[num2 & 0xFF]) }, num);
+			m_Packet.WritePos(BitConverter.GetBytes((short)m_Packet.Size), 0);
 		}
 	}
 
@@ -122,7 +123,7 @@ public class XProtocol
 		if (m_Packet.MDPacketType == MDPacket.Type.Send)
 		{
 			Text += '\0';
-			byte[] bytes = System.Text.Encoding.Default.GetBytes(Text);
+			byte[] bytes = System.Text.Encoding.UTF8.GetBytes(Text);
 			short num = (short)(bytes.Length - 1);
 			byte[] bytes2 = BitConverter.GetBytes(num);
 			m_Packet.Write(bytes2);
@@ -136,7 +137,7 @@ public class XProtocol
 			num2 = BitConverter.ToInt16(array, 0);
 			byte[] array2 = new byte[num2 + 1];
 			m_Packet.Read(array2);
-			Text = System.Text.Encoding.UTF8.GetString(array2);
+			Text = System.Text.Encoding.UTF8.GetString(array2, 0, num2);
 		}
 	}
 	protected void Sync(ref sbyte Value)

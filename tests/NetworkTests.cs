@@ -64,6 +64,20 @@ public class NetworkTests : IDisposable
 		Assert.Empty(read.unitlist);
 	}
 
+	class Checked : rs_authorized { public bool Ok { get { return m_Ok; } } }
+
+	// The checksum byte is the last one counted in the size, and a body summing past 255 passes its check.
+	[Fact]
+	public void ScrambledPacket_CarriesItsChecksum_AndStringsReadBackWhole()
+	{
+		byte[] bytes = Encode(new rs_authorized { noticeurl = "http://notice", homeurl = "home", major = 1, minor = 2, imageurl = "img" });
+		Assert.Equal(bytes.Length, BitConverter.ToInt16(bytes, 0));
+		Checked read = new Checked();
+		read.ProcessPacket(new MDPacket(bytes, 0, bytes.Length));
+		Assert.True(read.Ok);
+		Assert.Equal(("http://notice", "home", (byte)2, "img"), (read.noticeurl, read.homeurl, read.minor, read.imageurl));
+	}
+
 	// Framing by the size in the header, the id after it, and packets copied out of the socket's
 	// buffer (it clears it after each callback, before these are read).
 	[Fact]
@@ -128,6 +142,9 @@ public class NetworkTests : IDisposable
 		Receive(new rs_update_shieldcount { rechargeTime = 99, shieldcount = 7 });
 		Assert.Equal((7, 99L), (myInfo.UserInfoFactor.iShieldCount, myInfo.UserInfo.RechargeTime));
 		Assert.False(session.IsLock(PROTOCOL.RQ_USE_SHIELDCOUNT));
+		session.PacketLock(PROTOCOL.RQ_SELECT_CHARACTER);
+		Receive(new rs_select_character { result = 1, id = 1001001005 });	// refused: may be asked again
+		Assert.False(session.IsLock(PROTOCOL.RQ_SELECT_CHARACTER));
 
 		rs_user_stage_info stages = new rs_user_stage_info();
 		stages.stageInfo.Add(new StageInfo { stageid = 1, hiscore = 10 });
