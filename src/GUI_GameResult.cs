@@ -43,8 +43,8 @@ public class GUI_GameResult : MonoBehaviour
 		{
 			gameObject4.GetComponent<UIButton>().onClick.Add(new EventDelegate(this, "onClickedTwitter"));
 		}
-		// The round result is popped once, so a second instance would get nothing and skip the
-		// score update.
+		// The round result is popped once, so a second instance gets nothing and skips the score
+		// update and the achievement checks, and hides the share page.
 		this._InGameResult = AppInstance.Instance._DataStackManager.Pop<DataStack_InGameResult>();
 		this.setOnEnableBtn();
 		if (this._InGameResult != null)
@@ -82,6 +82,10 @@ public class GUI_GameResult : MonoBehaviour
 			AppInstance.Instance._GameData._RelayCount += GameInfo._DrameTor_Continue_Count;
 			AppInstance.Instance._GameData._InGameCount++;
 		}
+		else
+		{
+			this._showOffPage.SetActive(false);
+		}
 		AppInstance.Instance._Flurry_Log.Log_Timer_End(eFlurryData.New01_InGame_Play_Time);
 		AppInstance.Instance._DebugScreen.SetInGameEnd();
 		AppInstance.Instance._Flurry_Log.Log(eFlurryData.New01_InGame_GameOver_WaveNumber, GameInfo._CurrWave);
@@ -91,8 +95,11 @@ public class GUI_GameResult : MonoBehaviour
 		}
 		AppInstance.Instance._GUI_Manager.DeAttach(eGUIPanel_OnlyOne.InGame);
 		// Achievements are checked before Save so rewards and _IsAchieve flags are written in the
-		// same save.
-		this.CheckGoogleAchievement();
+		// same save; without a round result there is nothing new to check.
+		if (this._InGameResult != null)
+		{
+			this.CheckGoogleAchievement();
+		}
 		AppInstance.Instance._GameData.Save();
 		AppInstance.Instance._GameData.SetTryInGame();
 	}
@@ -126,8 +133,7 @@ public class GUI_GameResult : MonoBehaviour
 			list[0]._IsAchieve = true;
 		}
 		List<ExcelData_AchieveInfo> scoreList = excelData.FindAchieveInfoList_byType(eAchievementType.KPScore);
-		// These checks read _InGameResult without a null check; Awake calls this even when no
-		// result was popped.
+		// These checks read _InGameResult; Awake calls this only when a result was popped.
 		this.CheckGoogleAchievement(scoreList, this._InGameResult._Score);
 		List<ExcelData_AchieveInfo> scoreList2 = excelData.FindAchieveInfoList_byType(eAchievementType.TotalScore);
 		int checkValue = AppInstance.Instance._GameData._InGameResult_Scores[1];

@@ -201,4 +201,14 @@ public class ResultJobTests : GameRunner
 		Run(1);
 		Assert.NotEqual(z, AppInstance.Instance._EnemyManager.GetCharacter_Visible(0).GetPosition().z);
 	}
+
+	// A second results screen finds the round result already popped: it still saves, and offers no share.
+	[Fact]
+	public void ResultsWithoutARoundResultStillSaveAndHideTheShare()
+	{
+		Panels.Attach<GUI_GameResult>(eGUIPanel_OnlyOne.GameResult);
+		Assert.Empty(EngineHost.Exceptions);
+		Assert.Contains("\"ityig\": \"Y\"", File.ReadAllText(EngineHost.PlayerPrefsPath));
+		Assert.False(Shown("GameResult(Clone)/Anchor_Center/ShowOff"));
+	}
 }
