@@ -297,19 +297,20 @@ public class GUI_Rank : MonoBehaviour
 						// this gives 200/4 = 50 points for each tenth.
 						int Percent_Score = (int)(Diff_Score/(Diff_Percent*10));
 						
-						float Remain_Percent = NextRankingData._Percent - Ranking;
+						// In tenths, and one tenth better than the current percent.
+						float Remain_Percent = (NextRankingData._Percent - Ranking) * 10 + 1;
 						
-						// Remaining percent times points per unit plus the lower row's score gives
+						// Remaining tenths times points per tenth plus the lower row's score gives
 						// the score for that percent. It returns 0 when no pair matches.
 						return (int)((Percent_Score * Remain_Percent) + NextRankingData._Score);
 					}
 					else
 					{
 						//1%바깥 1%이상인 경우
-						int Diff_Percent = (int)(NextRankingData._Percent - CurrRankingData._Percent);
+						float Diff_Percent = NextRankingData._Percent - CurrRankingData._Percent;
 						
-						// Integer percent gap; a gap under one whole percent truncates to zero,
-						// and the integer division then throws.
+						// Score per whole percent, from the exact percent gap, so rows under one
+						// percent apart divide too.
 						int Percent_Score = (int)(Diff_Score/Diff_Percent);
 						
 						// The +1 aims at the score one whole percent better than the current one.

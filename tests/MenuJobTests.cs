@@ -258,4 +258,26 @@ public class MenuJobTests : GameRunner
 		Assert.Equal(1000, GameInfo._EnemyDiePlusScore);
 		Assert.Null(Panels.GetScript<GUI_Debug>(eGUIPanel_OnlyOne.Debug));
 	}
+
+	// GUI_Rank's goal under the percentile rows as saved: Top 750 between 0% 1000 and 0.5% 500 is 0.25%,
+	// and 850 is 0.15%; Total 500 between 1.5% 600 and 2% 400, rows under a percent apart, is 1.75%.
+	[Fact]
+	public void RankGoalAboveThePlayersPercentInsideAndOutsideTheTopPercent()
+	{
+		foreach ((string t, float p, int score) in new[] { ("tprt", 0f, 1000), ("tprt", 0.5f, 500), ("ttrt", 0f, 1000), ("ttrt", 1.5f, 600), ("ttrt", 2f, 400) })
+		{
+			int n = PlayerPrefs.GetInt(t + "_n");
+			PlayerPrefs.SetFloat(t + "_p_" + n, p);
+			PlayerPrefs.SetInt(t + "_s_" + n, score);
+			PlayerPrefs.SetInt(t + "_n", n + 1);
+		}
+		PlayerPrefs.SetInt("igrtps", 750);
+		PlayerPrefs.SetInt("igrtts", 500);
+		StartToMenu();
+
+		Tap("Button_Rank");
+		GUI_Rank rank = Panels.GetScript<GUI_Rank>(eGUIPanel_OnlyOne.Rank);
+		Assert.StartsWith("If 850 KP", Helper.FindChildGameObject(rank.gameObject, "Top").transform.FindChild("Next_Goal").GetComponent<UILabel>().text);
+		Assert.StartsWith("If 900 KP", Helper.FindChildGameObject(rank.gameObject, "Total").transform.FindChild("Next_Goal").GetComponent<UILabel>().text);
+	}
 }

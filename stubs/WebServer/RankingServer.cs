@@ -33,8 +33,7 @@ namespace WebServer
 
 	public class RankingServer : IDisposable
 	{
-		// Rows of the percentile table: the score needed to be in the top p percent. Rows are at
-		// least one percent apart (the game divides by the whole-percent gap).
+		// Rows of the percentile table: the score needed to be in the top p percent.
 		static readonly int[] Percents = { 0, 1, 2, 3, 5, 10, 20, 30, 40, 50, 60, 70, 80, 90, 100 };
 
 		readonly string _DataPath;
