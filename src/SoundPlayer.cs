@@ -79,8 +79,9 @@ public class SoundPlayer
 	}
 
 	/// <summary>
-	/// Effects share one AudioSource on AppInstance. Non-looping ones overlap via PlayOneShot,
-	/// while a looping one replaces that source's clip. Volume is reapplied on every play.
+	/// Effects share one AudioSource on AppInstance. Non-looping ones overlap via PlayOneShot and
+	/// leave its loop flag, while a looping one replaces that source's clip. Volume is reapplied on
+	/// every play.
 	/// </summary>
 	public void EffSoundPlay(string filename, bool loop)
 	{
@@ -93,13 +94,13 @@ public class SoundPlayer
 					audio = AppInstance.Instance.gameObject.AddComponent<AudioSource>();
 
 				audio.volume				= _Volume;
-				audio.loop					= loop;
 				audio.rolloffMode			= AudioRolloffMode.Linear;
 				audio.ignoreListenerVolume	= true;
 				if (loop == false)
 					audio.PlayOneShot(clip);
 				else
 				{
+					audio.loop				= loop;
 					audio.clip				= clip;
 					audio.Play();
 				}
@@ -148,11 +149,14 @@ public class SoundPlayer
 	}
 	
 	/// <summary>
-	/// Stops the source but leaves its object in place.
+	/// Stops the source and destroys its object.
 	/// </summary>
 	public void	StopBackGroundSound()
 	{
 		if (_playBackgroundSound != null)
+		{
 			_playBackgroundSound.Stop();
+			GameObject.Destroy(_playBackgroundSound.gameObject);
+		}
 	}
 }

@@ -78,4 +78,14 @@ public class GuiTests : GameRunner
 		NGUIHost.Tap("OkANDCancel/Ok_Button");
 		Assert.True(EngineHost.QuitRequested);
 	}
+
+	// SoundPlayer: a one-shot effect on the shared effect source leaves a looping effect looping.
+	[Fact]
+	public void OneShotEffectKeepsTheLoopingEffectLooping()
+	{
+		AppInstance.Instance._SoundPlayer.EffSoundPlay("Ene_Hit", true);
+		AppInstance.Instance._SoundPlayer.EffSoundPlay("Button_Click");
+		Run(2);
+		Assert.True(AppInstance.Instance.gameObject.audio.isPlaying);
+	}
 }
