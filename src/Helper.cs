@@ -30,7 +30,7 @@ public class Helper
 		if( strData == string.Empty )
 			return 0.0f;
 
-		return System.Convert.ToSingle(strData);
+		return System.Convert.ToSingle(strData, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	public static bool ConvertStringToBool( string strData )
@@ -219,8 +219,8 @@ public class Helper
 			float x = 0.0f;
 			float y = 0.0f;
 			
-			float.TryParse( s[ 0 ], out x );
-			float.TryParse( s[ 1 ], out y );
+			float.TryParse( s[ 0 ], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out x );
+			float.TryParse( s[ 1 ], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out y );
 			
 			return new Vector2( x, y );
 		}
@@ -481,10 +481,10 @@ public class Helper
 		
 		mm.uv = new Vector2[]
 		{
-			new Vector2 (TexCoord.xMin,					TexCoord.yMax - TexCoord.yMin),
-			new Vector2 (TexCoord.xMax - TexCoord.xMin,	TexCoord.yMax - TexCoord.yMin),
+			new Vector2 (TexCoord.xMin,					TexCoord.yMax),
+			new Vector2 (TexCoord.xMax,					TexCoord.yMax),
 			new Vector2 (TexCoord.xMin,					TexCoord.yMin),
-			new Vector2 (TexCoord.xMax - TexCoord.xMin,	TexCoord.yMin)
+			new Vector2 (TexCoord.xMax,					TexCoord.yMin)
 		};
 		#endregion
 		
@@ -492,10 +492,10 @@ public class Helper
 		
 		mm.normals = new Vector3[] 
 		{
-			-Vector3.forward,
-			-Vector3.forward,
-			-Vector3.forward,
-			-Vector3.forward 
+			Vector3.up,
+			Vector3.up,
+			Vector3.up,
+			Vector3.up 
 		};
 		
 		mf.mesh = mm;
@@ -799,9 +799,10 @@ public class Helper
 		{ 
 			float s = Mathf.Sqrt( r ) * 2.0f;
 			
-			q.x = ( matrix[ 9 ] - matrix[ 6  ] ) / s;
-			q.y = ( matrix[ 2 ] - matrix[ 8  ] ) / s;
-			q.z = ( matrix[ 4 ] - matrix[ 1  ] ) / s;
+			// The indexer is column-major, [ row + column * 4 ]: q.x = ( m21 - m12 ) / s and so on.
+			q.x = ( matrix[ 6 ] - matrix[ 9  ] ) / s;
+			q.y = ( matrix[ 8 ] - matrix[ 2  ] ) / s;
+			q.z = ( matrix[ 1 ] - matrix[ 4  ] ) / s;
 			q.w = 0.25f * s;
 
 			return q;

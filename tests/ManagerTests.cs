@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -90,5 +91,32 @@ public class ManagerTests
 	static ExcelData_EffectDataInfo NoDamage(Used_EffectManager manager)
 	{
 		return manager.IsEffectActive(eCharacterType.eCharacter_Player, eGameEffectType.NoDamage, eGameEffectTarget.Player, eGameEffectApplyType.None);
+	}
+
+	// Helper: a 90 degree turn about z, and a plane showing the upper right quarter of its texture.
+	[Fact]
+	public void HelperTurnsAMatrixIntoItsRotationAndMapsTheTextureRect()
+	{
+		Quaternion q = Helper.MatrixToQuaternion(new Matrix4x4 { m01 = -1f, m10 = 1f, m22 = 1f, m33 = 1f });
+		Assert.Equal(Quaternion.Euler(0f, 0f, 90f).z, q.z, 4);
+		Vector2[] uv = Helper.CreatePlane(new Rect(0.5f, 0.5f, 0.5f, 0.5f)).GetComponent<MeshFilter>().mesh.uv;
+		Assert.Equal(new[] { 0.5f, 1f, 1f, 1f, 0.5f, 0.5f, 1f, 0.5f }, new[] { uv[0].x, uv[0].y, uv[1].x, uv[1].y, uv[2].x, uv[2].y, uv[3].x, uv[3].y });
+	}
+
+	// Helper: the tables' dot-formatted numbers read the same on a device whose decimal mark is a comma.
+	[Fact]
+	public void HelperReadsTableNumbersWithADotUnderACommaLocale()
+	{
+		CultureInfo saved = CultureInfo.CurrentCulture;
+		CultureInfo comma = (CultureInfo)saved.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		try
+		{
+			Assert.Equal(1.5f, Helper.ConvertStringToFloat("1.5"));
+			Assert.Equal(1.5f, Helper.ConvertStringToVector2("1.5,2").x);
+		}
+		finally { CultureInfo.CurrentCulture = saved; }
 	}
 }
