@@ -80,6 +80,7 @@ public class GooglePlayGame : MonoBehaviour
                         UnlockAchievement(excelData_AchieveInfo._ID) == true)
                     {
                         NGUI_Helper.PlusShieldCount(excelData_AchieveInfo._Reward, excelData_AchieveInfo._Message, true);
+                        excelData_AchieveInfo._IsAchieve = true;
                     }
                 }
             }

@@ -92,6 +92,12 @@ public class GrabPassBlur : MonoBehaviour
 		Graphics.Blit(_AccumTexture, destination, _Material);
 	}
 
+	// The hidden, unsaved texture is not released with the component, so it is released here.
+	void OnDestroy ()
+	{
+		DestroyImmediate(_AccumTexture);
+	}
+
 	public void				OnDone_GrabPassBlur(TransformerEvent	eventValue)
 	{
 		// Unity defers the actual destruction to the end of the frame, so the callback below still

@@ -6,12 +6,12 @@ namespace Util
 	{
 		public static DateTime ToTime()
 		{
-			return DateTime.Now;
+			return DateTime.UtcNow;
 		}
 		
 		public static DateTime GetEpochTime()
 		{
-			return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Local);
+			return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 		}
 		
 		public static Int64 ToTimeMs( DateTime dateTime )
