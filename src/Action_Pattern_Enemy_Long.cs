@@ -22,9 +22,10 @@ public class Action_Pattern_Enemy_Long : Action_Pattern_Enemy
 		
 		_PrevActionPatternType = _ActionPattern.Key;
 
-        // Only a hurdle jump blocks the attack; a dying enemy is not checked here, so an attack
-        // can replace the death pattern.
-        if (_PrevActionPatternType == eActionPatternType.eActionPattern_HurdleJump)
+        // A dying or hurdle-jumping enemy does not attack, so neither the death nor the jump is
+        // cut short.
+        if (_PrevActionPatternType == eActionPatternType.eActionPattern_Die ||
+            _PrevActionPatternType == eActionPatternType.eActionPattern_HurdleJump)
 		{
 			return;
 		}
