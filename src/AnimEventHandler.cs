@@ -260,7 +260,7 @@ public class AnimEventHandler : MonoBehaviour
         Quaternion CharRot = _Character.GetRotation();
 		// The event rotation is applied in the character's frame, so the effect turns with the
 		// character when it spawns.
-		rot *= CharRot;
+		rot = CharRot * rot;
 
         // Null is passed as the last argument to LoadParticleSystem.
         ParticleInfo particleInfo = AppInstance.Instance._ParticleManager.LoadParticleSystem(EffectFileName, vPos, rot, null );
