@@ -75,10 +75,6 @@ public class ArrowDirection : MonoBehaviour {
         //화살표의 시작 위치(공의 위치) 적용.
         Vector3 vTempStart = vStart;
         
-        // Nearest hit distance so far, starting at zero. The Top test also accepts any hit while
-        // it is still zero; Left and Right only replace it when nearer or equal.
-        float temp = 0;
-
         // Holds at most two points: the first wall hit and, after a side-wall bounce, the second
         // one.
         _PosList.Clear();
@@ -87,6 +83,10 @@ public class ArrowDirection : MonoBehaviour {
         {
             //Ray 생성
             Ray ray = new Ray(vTempStart, dir);
+
+            // Nearest hit distance of this segment, starting at zero. The Top test also accepts any
+            // hit while it is still zero; Left and Right only replace it when nearer or equal.
+            float temp = 0;
 
             // Raycast writes distance even on a miss, so it is only read inside the hit branches.
             float distance = 0;
