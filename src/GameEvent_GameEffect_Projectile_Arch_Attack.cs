@@ -127,24 +127,27 @@ public class GameEvent_GameEffect_Projectile_Arch_Attack : GameEvent_GameEffect_
     }
 
     /// <summary>
-    /// When the arc lands it does a final hit test at the end point, then removes the projectile
-    /// and cross-hair and marks the entry complete.
+    /// When the arc lands, a projectile with its particle does a final hit test at the end point (as
+    /// in flight); then the projectile and cross-hair are removed and the entry is marked complete.
     /// </summary>
     public void OnDone_Arrive(ArchGenerator archGenerator)
     {
         ProjectileInfo projectileInfo = archGenerator.GetParametaData() as ProjectileInfo;
         if(projectileInfo != null)
         {
-            Vector3 vCurrPos = projectileInfo._ArchGenerator.GetCurrPos();
-            projectileInfo._FX_EffectParticle_Projectile.SetPosition(vCurrPos); 
-
-            switch(_ExcelData_EffectDataInfo._eGameEffectTarget)
+            if(projectileInfo._FX_EffectParticle_Projectile != null)
             {
-                case eGameEffectTarget.Player  : Check_Player(projectileInfo);
-                    break;
-                case eGameEffectTarget.Enemy   : Check_Enemy(projectileInfo);
-                    break;
-            } 
+                Vector3 vCurrPos = projectileInfo._ArchGenerator.GetCurrPos();
+                projectileInfo._FX_EffectParticle_Projectile.SetPosition(vCurrPos); 
+
+                switch(_ExcelData_EffectDataInfo._eGameEffectTarget)
+                {
+                    case eGameEffectTarget.Player  : Check_Player(projectileInfo);
+                        break;
+                    case eGameEffectTarget.Enemy   : Check_Enemy(projectileInfo);
+                        break;
+                } 
+            }
 
             AppInstance.Instance._ParticleManager.RemoveParticleInfo(projectileInfo._FX_EffectParticle_Projectile);
             AppInstance.Instance._ParticleManager.RemoveParticleInfo(projectileInfo._ParticleInfo_Target);
