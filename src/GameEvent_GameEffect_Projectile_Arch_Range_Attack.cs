@@ -135,6 +135,8 @@ public class GameEvent_GameEffect_Projectile_Arch_Range_Attack : GameEvent_GameE
             // _IsComplete and _CheckStart together move this entry from flight to area testing in
             // Update.
             projectileInfo._CheckStart = true;
+            // The landing point is the area centre, also for a projectile with no flight particle.
+            projectileInfo._vPrevPos = projectileInfo._ArchGenerator.GetCurrPos();
 
             TransformerEvent_Scalar _event = null;
             _event = new TransformerEvent_Scalar(_ExcelData_EffectDataInfo._KeepTime, 0.0f, projectileInfo);            
@@ -146,8 +148,7 @@ public class GameEvent_GameEffect_Projectile_Arch_Range_Attack : GameEvent_GameE
             string strDamageParticle = _ExcelData_EffectDataInfo._ProjectileDamageParticle;	
             if(strDamageParticle != string.Empty)
             {
-                // _vPrevPos holds the last position set while in flight, and serves as the area
-                // centre.
+                // _vPrevPos holds the landing point, the area centre.
                 projectileInfo._FX_EffectParticle_Damage = AppInstance.Instance._ParticleManager.LoadParticleSystem(strDamageParticle, projectileInfo._vPrevPos, null);
             }
         }      
