@@ -91,8 +91,7 @@ public class GameEvent_GameEffect_Projectile_ArrowEntireLinear_Attack:GameEvent_
         // 타이머
         _Timer_Project.Update(Time.deltaTime*Helper.GetCharacterGameProcessSpeed(_Character_Agent));
 
-        // Projectiles already complete are skipped; arrows here are never marked complete, so each
-        // keeps being stepped after arrival.
+        // Projectiles already complete (arrived or hit) are skipped.
         foreach(GameEvent_GameEffect_Projectile_ArrowEntireLinear_Attack.ProjectileInfo projectileInfo in _ProjectileInfoList)
         {
             if(projectileInfo._IsComplete==true)
@@ -269,11 +268,13 @@ public class GameEvent_GameEffect_Projectile_ArrowEntireLinear_Attack:GameEvent_
         GameEvent_GameEffect_Projectile_ArrowEntireLinear_Attack.ProjectileInfo projectileInfo=(GameEvent_GameEffect_Projectile_ArrowEntireLinear_Attack.ProjectileInfo)eventValue._object;
        
 
-        // Only the effect is removed; the arrow is not marked complete here.
         if(projectileInfo._FX_EffectParticle_Projectile!=null)
         {
             AppInstance.Instance._ParticleManager.RemoveParticleInfo(projectileInfo._FX_EffectParticle_Projectile);
             projectileInfo._FX_EffectParticle_Projectile=null;
         }
+
+        projectileInfo._IsComplete=true;
+        OnCheckDone_Projectile();
     }
 }
