@@ -33,8 +33,7 @@ public class GameEvent_GameEffect_Projectile_GuidedMissile_Attack:GameEvent_Game
                     continue;
 
                 // While the target lives, the missile tracks it and checks for hits. If the target
-                // or its object is gone, it flies to the last recorded position. A target that is
-                // dying matches neither branch, so the missile freezes in place.
+                // is dying or it or its object is gone, it flies to the last recorded position.
                 if(_TargetCharacter!=null && _TargetCharacter.GetCharacterGameObject()!=null)
                 {
                     if(_TargetCharacter.GetAction_Pattern().GetActionPatternType()!=eActionPatternType.eActionPattern_Die)
@@ -42,6 +41,10 @@ public class GameEvent_GameEffect_Projectile_GuidedMissile_Attack:GameEvent_Game
                         GameObject E1=_TargetCharacter.FindChildGameObject("Damage01");
                         _TargetCharacter_Pos=E1.transform.position;
                         Update_Projectile(projectileInfo,_TargetCharacter_Pos,true);
+                    }
+                    else
+                    {
+                        Update_Projectile(projectileInfo,_TargetCharacter_Pos,false);
                     }
                 }
                 else
