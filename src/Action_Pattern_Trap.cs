@@ -54,18 +54,16 @@ public class Action_Pattern_Trap : Action_Pattern
             return;
         }
 
-        // The sound plays before the repeat check, so a second open call plays it again without
-        // restarting the clip.
+        // Opening again while open does nothing: neither the open clip nor its sound restarts.
+        if (_ActionPattern.Key == eActionPatternType.eActionPattern_Trap_Open)
+        {
+            return;
+        }
+
         ExcelData_SoundInfo kSoundData = ExcelDataManager.Instance.GetExcelData<ExcelData_Sound>().FindSoundInfo(16);
         if (kSoundData != null)
         {
             AppInstance.Instance._SoundPlayer.EffSoundPlay(kSoundData._FileName);
-        }
-
-        // Opening again while open does nothing, so the open clip is not restarted.
-        if (_ActionPattern.Key == eActionPatternType.eActionPattern_Trap_Open)
-        {
-            return;
         }
 
         _ActionPattern = new KeyValuePair<eActionPatternType, List<Action_PatternInfo>>(

@@ -623,7 +623,8 @@ public class EnemyManager
 				continue;
 			}
 			
-			if(character.GetAction_Pattern().GetPrevActionPattern() == eActionPatternType.eActionPattern_Die
+			if(character.GetAction_Pattern().GetActionPatternType() == eActionPatternType.eActionPattern_Die
+			    || character.GetAction_Pattern().GetPrevActionPattern() == eActionPatternType.eActionPattern_Die
 			    || character.GetAction_Pattern().GetPrevActionPattern() == eActionPatternType.eActionPattern_None)
 			{
 				continue;
