@@ -236,8 +236,8 @@ public class Character_Player : Character
 
     /// <summary>
     /// Places the hero at the stage start point right away with no animation, shows the ball and
-    /// continues the game. Unlike the ball-summon path, the position is set even when the in-game
-    /// scene is null.
+    /// continues the game. The start point comes from the in-game scene, so that scene must be
+    /// current (its one caller runs only while it is).
     /// </summary>
     public void SetCharacterCenterPos()
     {
