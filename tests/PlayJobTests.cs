@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -249,5 +250,95 @@ public class PlayJobTests : GameRunner
 		Run(3f);
 		foreach (Character_Enemy e in wave)					// gone (or back from the pool, alive)
 			Assert.True(!e.IsVisible() || e.GetAction_Pattern().GetActionPatternType() != eActionPatternType.eActionPattern_Die);
+	}
+
+	// Issue 22 finds: effects, aim and the ranged enemy.
+
+	static bool Running(GameEvent e)
+	{
+		object list = typeof(GameEventManager).GetField("_GameEventList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AppInstance.Instance._GameEventManager);
+		return ((List<GameEvent>)list).Contains(e);
+	}
+
+	// An effect row that takes 1 HP off its target.
+	static ExcelData_EffectDataInfo Row(eGameEffectTarget target, string particle)
+	{
+		return new ExcelData_EffectDataInfo { _eGameEffectTarget = target, _eGameEffectCalculationType = eGameEffectCalculationType.Minus,
+			_EffectValue = 1f, _AttackRange = 30f, _KeepTime = 1f, _ProjectileSpeed = 1500f, _ProjectileParticle = particle };
+	}
+
+	[Fact]
+	public void ADyingArcherIgnoresAnAttack_AndGoes()
+	{
+		StartGame();
+		Run(1f);
+		Character_Enemy archer = Scene.GetCharacterMemoryPoolGroup().GetInActiveGameObject_Enemy(1002002001);
+		archer.Initialize(Living()[0].GetWaveEnemyInfo(), 0f, 0f, 0f);
+		AppInstance.Instance._EnemyManager.OnComplete_CreateEnemy(new List<Character> { archer });
+		Run(1f);
+		archer.SetCurrHP_Projecttile(0);
+		((Action_Pattern_Enemy)archer.GetAction_Pattern()).OnAnimPlay_Attack();
+		Assert.Equal(eActionPatternType.eActionPattern_Die, archer.GetAction_Pattern().GetActionPatternType());
+		Run(3f);
+		Assert.False(archer.IsVisible());
+	}
+
+	[Fact]
+	public void AnEventEffectTurnsWithItsCharacter()
+	{
+		StartGame();
+		Run(1f);
+		Character_Enemy enemy = Living()[0];
+		enemy.SetRotation(Quaternion.Euler(0f, 90f, 0f));
+		EventInfoPack pack = new GameObject("pack").AddComponent<EventInfoPack>();
+		pack._EventInfo = new EventInfo("Effect", 0f, "FX_Defence01", "Root", Vector3.zero, new Vector3(90f, 0f, 0f), false);
+		enemy.GetCharacterGameObject().GetComponent<AnimEventHandler>().OnDone_Event(pack);
+		Assert.Equal(-1f, (GameObject.Find("FX_Defence01").transform.rotation * Vector3.forward).y, 3);	// pitched down in its own frame
+	}
+
+	[Fact]
+	public void TheAimArrowBouncesOffOneSideWall_OnToTheOther()
+	{
+		StartGame();
+		Touch(TouchPhase.Began, 360f, 400f);
+		Touch(TouchPhase.Moved, 420f, 400f);
+		float x = 0f;
+		foreach (Transform dot in GameObject.Find("ArrowDirection").transform)
+			if (dot.gameObject.activeSelf) x = dot.position.x;
+		Assert.True(x > 150f, "the bounce ends at x " + x);		// the right wall is at x 200
+	}
+
+	[Fact]
+	public void ArcShotsWithNoFlightParticle_LandAndEnd_TheAreaAtTheLandingPoint()
+	{
+		StartGame();
+		Run(1f);
+		Character_Enemy shooter = Living().Find(e => Mathf.Abs(e.GetPosition().x - Hero.GetPosition().x) < 10f);
+		GameEvent arch = new GameEvent_GameEffect_Projectile_Arch_Attack(shooter, Row(eGameEffectTarget.Player, ""), true);
+		GameEvent range = new GameEvent_GameEffect_Projectile_Arch_Range_Attack(shooter, Row(eGameEffectTarget.Player, ""), true);
+		AppInstance.Instance._GameEventManager.AddGameEvent(arch);
+		AppInstance.Instance._GameEventManager.AddGameEvent(range);
+		int hp = Hero.CurrHP;
+		Run(1f);
+		Assert.False(Running(arch));
+		Assert.Equal(hp - 1, Hero.CurrHP);				// the area hit the hero once
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void ArrowBarrageEndsOnArrival_AMissileAtADyingTargetFliesOnAndEnds()
+	{
+		StartGame();
+		Run(1f);
+		GameEvent arrows = new GameEvent_GameEffect_Projectile_ArrowEntireLinear_Attack(Hero, Row(eGameEffectTarget.Enemy, ""));
+		Character_Enemy target = Living()[0];
+		GameEvent missile = new GameEvent_GameEffect_Projectile_GuidedMissile_Attack(Hero, target, Row(eGameEffectTarget.Enemy, "FX_Arrow01"), true);
+		AppInstance.Instance._GameEventManager.AddGameEvent(arrows);
+		AppInstance.Instance._GameEventManager.AddGameEvent(missile);
+		EngineHost.Frame();
+		target.SetCurrHP_Projecttile(0);
+		Run(3f);
+		Assert.False(Running(arrows));
+		Assert.False(Running(missile));
 	}
 }
