@@ -197,7 +197,10 @@ public class GameEvent_GameEffect_Value_Change : GameEvent_GameEffect
 			// updated to match.
 			GameInfo._CurrSpinPoint = (int)Helper.Calculation_Excel_Effect( (float)GameInfo._CurrSpinPoint, (float)GameInfo._CurrSpinPoint, _ExcelData_EffectDataInfo );
 			InGameController_Normal inGameController = AppInstance.Instance._SceneManager.GetScene_InGame().GetInGameController() as InGameController_Normal;
-			inGameController.SetSpinValue( GameInfo._CurrSpinPoint );
+			if ( inGameController != null )
+			{
+				inGameController.SetSpinValue( GameInfo._CurrSpinPoint );
+			}
 		}
 	}
 
@@ -209,9 +212,7 @@ public class GameEvent_GameEffect_Value_Change : GameEvent_GameEffect
 			Character_Player character_player = AppInstance.Instance._CharacterManager.GetCharacter_Player();
 			if ( character_player != null )
 			{
-				// The bonus is measured against EffectSpinTime, not SpinTime as the other stats
-				// are.
-				character_player.EffectSpinTime = Helper.Calculation_Excel_Effect( character_player.SpinTime, character_player.SpinTime, _ExcelData_EffectDataInfo ) - character_player.EffectSpinTime;
+				character_player.EffectSpinTime = Helper.Calculation_Excel_Effect( character_player.SpinTime, character_player.SpinTime, _ExcelData_EffectDataInfo ) - character_player.SpinTime;
 			}
 			break;
 		}
