@@ -50,7 +50,7 @@ public class InGame : Scene
 		eGameMode		eMode		= _DataStack_ModeInfo._eGameMode;
 
 		// Only the endless mode sets anything up. Other modes leave the mode, controller and
-		// background null, which Update tolerates.
+		// background null, which Update and Destroy tolerate.
 		switch (eMode)
 		{
 			case eGameMode.eGameMode_Endless:
@@ -79,9 +79,15 @@ public class InGame : Scene
 	{
 		AppInstance.Instance._DataStackManager.Push(_DataStack_ModeInfo);
 
-		_GameMode.OnDestroy();
+		if (_GameMode != null)
+		{
+			_GameMode.OnDestroy();
+		}
 
-		_CharacterMemoryPoolGroup.Clear();
+		if (_CharacterMemoryPoolGroup != null)
+		{
+			_CharacterMemoryPoolGroup.Clear();
+		}
 	}
 
 	public override void	Update()
