@@ -137,6 +137,7 @@ public class Used_Effect {
         _IsActive = true;
         _IsAppear = true;
         _ElapsedTime = 0.0f;
+        _GameEvent_GameEffect = null;
         switch (_EffectDataInfo._eGameEffectType)
         {
             //Character         Any Time            Projectile
@@ -211,8 +212,6 @@ public class Used_Effect {
 
         }
 
-        // Checks the field, not this call's result, so an event left from an earlier call is
-        // registered again when nothing new was built.
         if (  _GameEvent_GameEffect != null  )
         {
             AppInstance.Instance._GameEventManager.AddGameEvent(_GameEvent_GameEffect);
@@ -221,7 +220,7 @@ public class Used_Effect {
     }
 
     /// <summary>
-    /// Clears the flag and tells the last created event to remove its effect.
+    /// Clears the flag and tells the event the last activation built, if any, to remove its effect.
     /// </summary>
     protected void EraseEffect()
     {
