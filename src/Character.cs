@@ -122,8 +122,9 @@ public class Character{
 	{
 		if(_CurrentAnimState != null)
 		{
-			// The animation timer runs on scaled game time, which matches the clip speed set in
-			// AnimPlay; a clip of length 2 at speed 2 completes after one real second.
+			// The animation timer runs on scaled game time, which with the event time set in
+			// AnimPlay matches the clip speed; a clip of length 2 at speed 2 completes after one
+			// real second.
 			_Timer_Anim.Update(Time.deltaTime * Helper.GetCharacterGameProcessSpeed(this)) ;
 		}
 		
@@ -255,6 +256,12 @@ public class Character{
 		
 		// The list is cleared only after every item has been destroyed.
 		_LinkItemList.Clear() ;
+		
+		UnityEngine.Object.Destroy(_Material_Body_Damage) ;
+		if(_Material_Body_Normal != null)
+		{
+			UnityEngine.Object.Destroy(_Material_Body_Normal) ;
+		}
 	}
 	
 	public virtual void SetModelFileName(string modelFileName)
@@ -364,6 +371,10 @@ public class Character{
 			_IsVisible = true ;
 			if(CreateShadow)
 			{
+				if(_GameObject_Shadow != null)
+				{
+					UnityEngine.Object.DestroyImmediate(_GameObject_Shadow, true) ;
+				}
 				_GameObject_Shadow = Helper.CreatePlane("Object/Materials/", "Shadow") ;
 				switch(_eCharacterType)
 				{
@@ -663,9 +674,9 @@ public class Character{
 					if(loop == false)
 					{
 						TransformerEvent_Scalar eventValue = null ;
-						// The event fires at the clip length in timer time, which Update advances
-						// with the same game speed.
-						eventValue = new TransformerEvent_Scalar(_CurrentAnimState.length,		0.0f) ;
+						// The event fires at the clip length over the anim speed in timer time,
+						// which Update advances with the same game speed.
+						eventValue = new TransformerEvent_Scalar(_CurrentAnimState.length / _AnimSpeed,		0.0f) ;
 						_Timer_Anim.AddEvent(eventValue) ;
 						
 						_Timer_Anim.SetCallback(null, OnDone_Anim) ;
