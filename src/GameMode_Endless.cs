@@ -202,7 +202,7 @@ public class GameMode_Endless : GameMode {
         AppInstance.Instance._EnemyManager.OnGameOver();
 
         InGameController_Normal _InGameController_Normal = AppInstance.Instance._SceneManager.GetScene_InGame().GetInGameController() as InGameController_Normal;
-        _InGameController_Normal.OnGameOver(eGameOverType.eGameOver_Attack);
+        _InGameController_Normal.OnGameOver(eType);
 
         AppInstance.Instance._GUI_Manager.Attach<GUI_GameOver>(eGUIPanel_OnlyOne.GameOver);
 
@@ -285,5 +285,6 @@ public class GameMode_Endless : GameMode {
         }
         _wavePanel.SetActive(true);
         _showWavePanel = true;
+        _showWaveTimer = 0f;
     }
 }

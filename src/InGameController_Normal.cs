@@ -592,12 +592,10 @@ public class InGameController_Normal : InGameController
 		{
 			flag = true;
 		}
-		if (Mathf.Abs(position2.x - position.x) <= num && this._BallRunPrevPos.z - position.z < 0f && position2.z > position.z)
+		if (Mathf.Abs(position2.x - position.x) <= num && ballObject.GetPrevPosition().z - position.z < 0f && position2.z > position.z)
 		{
 			flag = true;
 		}
-		// The previous position is stored on every call, for the main ball and each extra in turn.
-		this._BallRunPrevPos = position2;
 		if (flag)
 		{
 			Vector3 vector = position2 - position;
