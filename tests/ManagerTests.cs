@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Issue 11: the game event manager's deferred removal, and the table-driven effects' lookup and
-// keep time, ticked by AppInstance on the engine's frames.
+// Issue 11: the game event manager's deferred removal, and the table-driven effects' lookup,
+// keep time and events, ticked by AppInstance on the engine's frames; a character's clip timing.
 [Collection("Engine")]
 public class ManagerTests
 {
@@ -90,5 +90,62 @@ public class ManagerTests
 	static ExcelData_EffectDataInfo NoDamage(Used_EffectManager manager)
 	{
 		return manager.IsEffectActive(eCharacterType.eCharacter_Player, eGameEffectType.NoDamage, eGameEffectTarget.Player, eGameEffectApplyType.None);
+	}
+
+	// One shipped-layout row (21 columns) of the hero's effect table.
+	static ExcelData_EffectDataInfo Row(string type, string applyType, string value)
+	{
+		ExcelData_EffectData_Hero table = new ExcelData_EffectData_Hero();
+		table.Load(21, 1, new string[] { "9", "0", "Active", type, "Player", applyType, "", "+", value, "=", "0", "0", "Infinity", "0", "0", "0", "0", "0", "", "", "" });
+		return table.FindItem(9);
+	}
+
+	[Fact]
+	public void SpinTimeEffect_AddsItsIncreaseToTheHerosSpinTime()
+	{
+		AppInstance app = AppInstance.Instance;
+		app._SceneManager._eCurrSceneType = eSceneType.eSceneType_Init;
+		ExcelDataManager.CreateInstance();
+		app._MyInfo = new MyInfo();
+		app._MyInfo.TestAccountInfo();
+		app._CharacterManager = new CharacterManager();
+		app._EventInfoManager = new EventInfoManager();
+		app._MaterialResourceManager = new MaterialResourceManager();
+		app._CharacterManager.CreateCharacter_Player();
+		Character_Player hero = app._CharacterManager.GetCharacter_Player();
+		Assert.Equal(5f, hero.SpinTime);			// Hero_Data
+
+		app._Used_EffectManager.Used_Effect(hero, new List<Character>(), Row("Value_Change", "SpinTime", "2")).ActiveEffect(true);
+		Assert.Equal(7f, hero.SpinTime);
+	}
+
+	[Fact]
+	public void GuidedMissileWithItsTargetGone_DoesNotRegisterTheEarlierMissileAgain()
+	{
+		List<Character> targets = new List<Character>();
+		targets.Add(new Character());
+		Used_Effect missile = AppInstance.Instance._Used_EffectManager.Used_Effect(new Character(), targets, Row("GuidedMissile_Attack", "HP", "1"));
+		missile.SetImmediateExecute(true);
+		missile.ActiveEffect(true);
+		targets.Clear();
+		missile.ActiveEffect(true);
+		System.Collections.IList events = (System.Collections.IList)typeof(GameEventManager)
+			.GetField("_GameEventList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.GetValue(AppInstance.Instance._GameEventManager);
+		Assert.Single(events);
+	}
+
+	[Fact]
+	public void OneShotClipPlayedAtAnAnimSpeed_CompletesWhenTheClipDoes()
+	{
+		Character hero = new Character();
+		hero.SetCharacterGameObject((GameObject)Object.Instantiate(Resources.Load("Character/Prefabs/Hero01")), false, "Hero01");
+		string done = null;
+		hero.SetCallback_AnimComplete((c, name) => done = name);
+		hero.SetAnimSpeed(2f);					// as Action_Pattern_Enemy plays a faster jump
+		hero.AnimPlay("Start01", false);			// 1.5 s long, at speed 2
+		hero.SetAnimSpeed(1f);
+		for (int frame = 0; frame < 25; ++frame) { EngineHost.Frame(); hero.Update(); }
+		Assert.Equal("Start01", done);
 	}
 }

@@ -201,4 +201,21 @@ public class ResultJobTests : GameRunner
 		Run(1);
 		Assert.NotEqual(z, AppInstance.Instance._EnemyManager.GetCharacter_Visible(0).GetPosition().z);
 	}
+
+	// Only the endless mode sets up a game mode, a controller and the arena: a scene started in
+	// another mode still takes the spin-gauge item and is left for the menu as the replay leaves one.
+	[Fact]
+	public void ASceneOfAModeWithoutSetup_TakesTheSpinGaugeItem_AndIsLeftCleanly()
+	{
+		AppInstance.Instance._DataStackManager.Push(new DataStack_ModeInfo { _eGameMode = eGameMode.eGameMode_Max });
+		AppInstance.Instance._SceneManager.ChangeScene(eSceneType.eSceneType_InGame, true);
+		Run(1);
+		ExcelData_EffectDataInfo gauge = ExcelDataManager.Instance.GetExcelData<ExcelData_EffectData_Item>().FindItem(3001);
+		AppInstance.Instance._Used_EffectManager.Used_Effect(null, new System.Collections.Generic.List<Character>(), gauge).ActiveEffect(true);
+		Assert.Equal(60, GameInfo._CurrSpinPoint);
+		AppInstance.Instance._SceneManager.ChangeScene(eSceneType.eSceneType_Init, false);
+		Run(1);
+		Assert.NotNull(Panels.GetScript<GUI_Menu>(eGUIPanel_OnlyOne.Menu));
+		Assert.Empty(EngineHost.Exceptions);
+	}
 }
